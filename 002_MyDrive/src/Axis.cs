@@ -10,6 +10,9 @@ namespace MyDrive
     {
         public ushort AxisNo { get; protected set; }
 
+        /// <summary>True while the bus link the axis talks through is open.</summary>
+        public abstract bool MbusConnected { get; }
+
         protected int moveDist = 0;
         public int MoveDist
         {

@@ -1,4 +1,3 @@
-using MbusMasterCL;
 using System;
 using System.Collections.Generic;
 using System.Linq;

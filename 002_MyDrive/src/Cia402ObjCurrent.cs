@@ -50,8 +50,8 @@ namespace MyDrive
 
             enuMbusResult = m_objMbusCom.funSendMbusCommandUserFunc(u8OpCode, u8HandleId, u32SdodataBuff, ref u32RegDataBuff);
 
-            if (MbusCom_K.ENU_MbusComStatus.NO_ERROR != enuMbusResult)
-                return MbusCom_K.ENU_MbusComStatus.SET_INIT_CURRENT_GAIN_FAIL + (short)(OpCode - MbusCom_K.ENU_MODBUS_OPCODE.SET_CLOSEDLOOP_INIT_CURRENT_GAIN);
+            if (MbusCom_K.ENU_MbusComStatus.NoError != enuMbusResult)
+                return MbusCom_K.ENU_MbusComStatus.FailToSetClosedLoopInitCurrentGain + (short)(OpCode - MbusCom_K.ENU_MODBUS_OPCODE.SET_CLOSEDLOOP_INIT_CURRENT_GAIN);
             else
                 return enuMbusResult;
 

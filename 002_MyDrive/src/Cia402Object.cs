@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Xml.Serialization;
+using ENU_C402_STATUS = MyDrive.Cia402Axis.ENU_C402AXIS_STATUS;
 
 namespace MyDrive
 {
@@ -210,7 +211,7 @@ namespace MyDrive
 
             var enuMbusReadResult = m_objMbusCom.funSendReadSdoUserFunc(au16Index, au16SubIndex, Byte8DataSize, ref au8ReadBuff);
 
-            if (MbusCom_K.ENU_MbusComStatus.NO_ERROR != enuMbusReadResult)
+            if (MbusCom_K.ENU_MbusComStatus.NoError != enuMbusReadResult)
                 return ENU_C402_STATUS.FAIL_TO_GET_SDO_REGISTER;
             else
                 return ENU_C402_STATUS.NO_ERROR;
@@ -315,7 +316,7 @@ namespace MyDrive
 
             var enuMbusWriteResult = m_objMbusCom.funSendWriteSdoUserFunc(au16Index, au16SubIndex, Byte8DataSize, au8WriteBuff);
 
-			if (MbusCom_K.ENU_MbusComStatus.NO_ERROR != enuMbusWriteResult)
+			if (MbusCom_K.ENU_MbusComStatus.NoError != enuMbusWriteResult)
                 return ENU_C402_STATUS.FAIL_TO_SET_SDO_REGISTER;
             else
                 return ENU_C402_STATUS.NO_ERROR;

@@ -83,7 +83,7 @@ namespace MyDrive
         {
             // e.Result is null if DoWork threw, and this unboxing would then throw as well.
             uint errCode = (uint)e.Result;
-            if (errCode != (uint)EZCBSL.ErrorCodes.EZCBSL_ERR_NONE)
+            if (errCode != (uint)EZCBSL.ErrorCodes.NO_ERROR)
                 MessageBox.Show(((EZCBSL.ErrorCodes)errCode).ToString(), "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
 
             // OK is enabled again whether or not the update failed, so the dialog can always be

@@ -163,7 +163,7 @@ namespace MyDrive
 
             //=======3.Call MbusMaster open function to open MbusMaster communication protocol.
             int status = MbusMaster.mbusMaster_openSerialProtocol(m_hMbusProtocol, strPortName, baudRate, 8, 1, 0);
-            if (status != (int)MbusMaster.ErrorCode.MbusMasterERR_NO_ERROR)
+            if (status != (int)MbusMaster.ErrCode.FTALK_SUCCESS)
             {
                 Debug.WriteLine("Error opening protocol: " + MbusMaster.mbusMaster_getErrorText(status));
                 // A failed open destroys the handle and leaves it at 0, so Disconnect and the
@@ -179,7 +179,7 @@ namespace MyDrive
                 // Identity check: two input registers from address 5 of the slave at address 1
                 // must match the expected pair, or the port is closed and an exception is thrown.
                 status = MbusMaster.mbusMaster_readInputRegisters(m_hMbusProtocol, prpI32MbusSlaveAddr, 5, InputRegisters, 2);
-                if (status != (int)MbusMaster.ErrorCode.MbusMasterERR_NO_ERROR)
+                if (status != (int)MbusMaster.ErrCode.FTALK_SUCCESS)
                 {
                     Disconnect();
                     System.Diagnostics.Debug.WriteLine("mbusMaster_readInputRegisters error: " + MbusMaster.mbusMaster_getErrorText(status) + "!");
@@ -392,7 +392,7 @@ namespace MyDrive
                         bytRequestBuff, iRequestByteSize, 
                         bytReadBuff, ref iReadBytes);
 
-                if (i32Status != (int)MbusMaster.ErrorCode.MbusMasterERR_NO_ERROR)
+                if (i32Status != (int)MbusMaster.ErrCode.FTALK_SUCCESS)
                 {
                     Debug.WriteLine(MbusMaster.mbusMaster_getErrorText(i32Status));
                     return ENU_MbusComStatus.FailToSendMbusCmd;
@@ -450,7 +450,7 @@ namespace MyDrive
                     (byte)ENU_MbusFuncCodeID.MB_UFUNC_WRITE_SDO, bytRequestBuff, 
                     iRequestByteSize, bytReadBuff, ref iReadBytes);
 
-                if (i32Status != (int)MbusMaster.ErrorCode.MbusMasterERR_NO_ERROR)
+                if (i32Status != (int)MbusMaster.ErrCode.FTALK_SUCCESS)
                 {
                     Debug.WriteLine(MbusMaster.mbusMaster_getErrorText(i32Status));
                     return ENU_MbusComStatus.FailToSendWriteSdoCmd;
@@ -502,7 +502,7 @@ namespace MyDrive
                      (byte)ENU_MbusFuncCodeID.MB_UFUNC_READ_SDO, bytRequestBuff, 
                             iRequestByteSize, bytReadBuff, ref iReadBytes);
 
-                if (i32Status != (int)MbusMaster.ErrorCode.MbusMasterERR_NO_ERROR)
+                if (i32Status != (int)MbusMaster.ErrCode.FTALK_SUCCESS)
                 {
                     Debug.WriteLine(MbusMaster.mbusMaster_getErrorText(i32Status));
                     return ENU_MbusComStatus.FailToSendWriteSdoCmd;
@@ -580,7 +580,7 @@ namespace MyDrive
                                    iRequestsBytes, bytReadBuff, ref iReadReplyBytes);
                 // Leaves a 1 ms gap after each segment request while the lock is still held.
                 System.Threading.Thread.Sleep(1);
-                if (i32Status != (int)MbusMaster.ErrorCode.MbusMasterERR_NO_ERROR)
+                if (i32Status != (int)MbusMaster.ErrCode.FTALK_SUCCESS)
                 {
                     Debug.WriteLine(MbusMaster.mbusMaster_getErrorText(i32Status));
                     return ENU_MbusComStatus.FailToSendReadScopeData;

@@ -95,7 +95,7 @@ namespace MyDrive
 
         public Int32 funGetRecordsByIndex(UInt16 a_u16Index)
         {
-            if (a_u16Index > CS_SCOPE_CONST_DEF.CST_u16ScopeMaxRecordSize)
+            if (a_u16Index >= CS_SCOPE_CONST_DEF.CST_u16ScopeMaxRecordSize)
                 throw new ArgumentOutOfRangeException(string.Format("Index must be small than {0}.", (byte)6));
             
             return m_i32Records[a_u16Index];
@@ -103,7 +103,7 @@ namespace MyDrive
 
         public void funSetRecordsByIndex(UInt16 a_u16Index, Int32 a_i32SetValue)
         {
-            if (a_u16Index > CS_SCOPE_CONST_DEF.CST_u16ScopeMaxRecordSize)
+            if (a_u16Index >= CS_SCOPE_CONST_DEF.CST_u16ScopeMaxRecordSize)
                 throw new ArgumentOutOfRangeException(string.Format("Index must be small than {0}.", (byte)6));
             m_i32Records[a_u16Index] = a_i32SetValue;            
         }

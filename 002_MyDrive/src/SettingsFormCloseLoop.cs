@@ -4,8 +4,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Text;
 using System.Windows.Forms;
-using AZ.Lanbenia.CompactStepApp;
-using AZ.Lanbenia.ModbusCL;
 
 namespace MyDrive
 {
