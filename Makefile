@@ -8,4 +8,4 @@ all:
 
 test: all
 	dotnet build tests/MyDrive.Tests.csproj
-	xvfb-run -a mono $(XUNIT) tests/bin/Debug/net48/MyDrive.Tests.dll -parallel none
+	xvfb-run -a mono $(XUNIT) tests/bin/Debug/net48/MyDrive.Tests.dll -parallel none -noshadow

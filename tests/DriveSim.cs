@@ -46,6 +46,11 @@ namespace MyDrive.Tests
             process.WaitForExit(5000);
         }
 
+        /// <summary>Freezes the drive, so that it stops answering until Resume.</summary>
+        public void Pause() { Process.Start("kill", "-STOP " + process.Id).WaitForExit(); }
+
+        public void Resume() { Process.Start("kill", "-CONT " + process.Id).WaitForExit(); }
+
         public void Dispose()
         {
             Stop();
