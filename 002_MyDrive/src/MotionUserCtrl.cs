@@ -224,7 +224,6 @@ namespace MyDrive
                 cmbMoveMode, chkMoveRepeat, btnMoveCCW, btnStop, btnMoveCW, btnReset, btnSVON });
 
             Font = new Font("Segoe UI", 12F);
-            AutoScaleDimensions = new SizeF(9F, 21F);
             AutoScaleMode = AutoScaleMode.Font;
             FormBorderStyle = FormBorderStyle.FixedSingle;
             MaximizeBox = false;
