@@ -60,10 +60,16 @@ namespace MyDrive.Tests
             Gui.Call(b, "OnClick", EventArgs.Empty);
         }
 
-        static void Close(MainForm main)
+        /// <summary>Runs a job in MainForm connected to a fresh drive stand-in of the model.</summary>
+        static void WithMain(string model, Action<DriveSim, MainForm, Gui.MessageBoxes> job)
         {
-            main.Close();
-            main.Dispose();
+            using (DriveSim sim = new DriveSim(model))
+            using (Gui.MessageBoxes boxes = new Gui.MessageBoxes())
+            {
+                MainForm main = Open(sim, model.Replace('_', '-'), boxes);
+                try { job(sim, main, boxes); }
+                finally { main.Close(); main.Dispose(); }
+            }
         }
 
         /// <summary>Servo on, relative and absolute moves, stop and position reset in an Axis window.</summary>
@@ -104,200 +110,154 @@ namespace MyDrive.Tests
         [Fact]
         public void ConnectK_BuildsSlaveAxesAndWindows_ReadsIdentity()
         {
-            using (DriveSim sim = new DriveSim("SVR_K221"))
-            using (Gui.MessageBoxes boxes = new Gui.MessageBoxes())
+            WithMain("SVR_K221", (sim, main, boxes) =>
             {
-                MainForm main = Open(sim, "SVR-K221", boxes);
-                try
-                {
-                    ECatSlave slave = Gui.Get<ECatSlave>(main, "slave");
-                    Assert.Equal(2, slave.Axes.Length);
-                    Assert.All(slave.Axes, a => Assert.Equal(4000u, a.DefaultMotorSettings.EncoderIncrements));
-                    Assert.NotNull(slave.mScope);
-                    Assert.Equal(2, Gui.Get<MenuStrip>(main, "menuSlave").Items.Cast<ToolStripItem>().Count(i => i.Tag is ECatMotionUserCtrl));
-                    Window<FormScope>(main);
-                    Window<SettingsFormCloseLoop>(main);
-                    ECatInfoUserCtrl info = Window<ECatInfoUserCtrl>(main);
-                    Assert.Equal("40330213", Gui.Get<Label>(info, "lblObj1018h03_RevisionNumberValue").Text);
-                    Assert.Empty(boxes.Texts);
-                }
-                finally { Close(main); }
-            }
+                ECatSlave slave = Gui.Get<ECatSlave>(main, "slave");
+                Assert.Equal(2, slave.Axes.Length);
+                Assert.All(slave.Axes, a => Assert.Equal(4000u, a.DefaultMotorSettings.EncoderIncrements));
+                Assert.NotNull(slave.mScope);
+                Assert.Equal(2, Gui.Get<MenuStrip>(main, "menuSlave").Items.Cast<ToolStripItem>().Count(i => i.Tag is ECatMotionUserCtrl));
+                Window<FormScope>(main);
+                Window<SettingsFormCloseLoop>(main);
+                ECatInfoUserCtrl info = Window<ECatInfoUserCtrl>(main);
+                Assert.Equal("40330213", Gui.Get<Label>(info, "lblObj1018h03_RevisionNumberValue").Text);
+                Assert.Empty(boxes.Texts);
+            });
         }
 
         [Fact]
         public void ConnectM_BuildsSlaveAndWindows_ReadsFirmwareVersion()
         {
-            using (DriveSim sim = new DriveSim("SVR_M112"))
-            using (Gui.MessageBoxes boxes = new Gui.MessageBoxes())
+            WithMain("SVR_M112", (sim, main, boxes) =>
             {
-                MainForm main = Open(sim, "SVR-M112", boxes);
-                try
-                {
-                    MNetSlave slave = Gui.Get<MNetSlave>(main, "slave");
-                    Assert.Single(slave.Axes);
-                    Assert.Equal(4000u, slave.Axes[0].DefaultMotorSettings.CommandResolution);
-                    Window<MNetMotionUserCtrl>(main);
-                    Window<SettingsFormCloseLoop>(main);
-                    Assert.Matches(@"^\d+\.\d+\.\d+\.\d+$", Gui.Get<Label>(Window<MNetInfoUserCtrl>(main), "lblFwVer").Text);
-                    Assert.NotEqual("0.0.0.0", Gui.Get<Label>(Window<MNetInfoUserCtrl>(main), "lblFwVer").Text);
-                    Assert.Empty(boxes.Texts);
-                }
-                finally { Close(main); }
-            }
+                MNetSlave slave = Gui.Get<MNetSlave>(main, "slave");
+                Assert.Single(slave.Axes);
+                Assert.Equal(4000u, slave.Axes[0].DefaultMotorSettings.CommandResolution);
+                Window<MNetMotionUserCtrl>(main);
+                Window<SettingsFormCloseLoop>(main);
+                string version = Gui.Get<Label>(Window<MNetInfoUserCtrl>(main), "lblFwVer").Text;
+                Assert.Matches(@"^\d+\.\d+\.\d+\.\d+$", version);
+                Assert.NotEqual("0.0.0.0", version);
+                Assert.Empty(boxes.Texts);
+            });
         }
 
         [Fact]
         public void AxisK_ServoOnMovesStopsAndResets()
         {
-            using (DriveSim sim = new DriveSim("SVR_K111"))
-            using (Gui.MessageBoxes boxes = new Gui.MessageBoxes())
+            WithMain("SVR_K111", (sim, main, boxes) =>
             {
-                MainForm main = Open(sim, "SVR-K111", boxes);
-                try
-                {
-                    Activate(main);
-                    ECatMotionUserCtrl ctrl = Window<ECatMotionUserCtrl>(main);
-                    RunAxisWindow(ctrl, Gui.Get<Label>(ctrl, "lblObj6064_i32PositionActualValue"), boxes);
-                }
-                finally { Close(main); }
-            }
+                Activate(main);
+                ECatMotionUserCtrl ctrl = Window<ECatMotionUserCtrl>(main);
+                RunAxisWindow(ctrl, Gui.Get<Label>(ctrl, "lblObj6064_i32PositionActualValue"), boxes);
+            });
         }
 
         [Fact]
         public void AxisM_ServoOnMovesStopsAndResets()
         {
-            using (DriveSim sim = new DriveSim("SVR_M111"))
-            using (Gui.MessageBoxes boxes = new Gui.MessageBoxes())
+            WithMain("SVR_M111", (sim, main, boxes) =>
             {
-                MainForm main = Open(sim, "SVR-M111", boxes);
-                try
-                {
-                    Activate(main);
-                    MNetMotionUserCtrl ctrl = Window<MNetMotionUserCtrl>(main);
-                    RunAxisWindow(ctrl, Gui.Get<Label>(ctrl, "lblActualPosition"), boxes);
-                }
-                finally { Close(main); }
-            }
+                Activate(main);
+                MNetMotionUserCtrl ctrl = Window<MNetMotionUserCtrl>(main);
+                RunAxisWindow(ctrl, Gui.Get<Label>(ctrl, "lblActualPosition"), boxes);
+            });
         }
 
         [Fact]
         public void Settings_EditSaveLoadTemplateAndFlash()
         {
-            using (DriveSim sim = new DriveSim("SVR_K111"))
-            using (Gui.MessageBoxes boxes = new Gui.MessageBoxes())
+            string file = Path.GetTempFileName();
+            WithMain("SVR_K111", (sim, main, boxes) =>
             {
-                MainForm main = Open(sim, "SVR-K111", boxes);
-                string file = Path.GetTempFileName();
-                try
-                {
-                    SettingsFormCloseLoop form = Window<SettingsFormCloseLoop>(main);
-                    Axis axis = Gui.Get<ECatSlave>(main, "slave").Axes[0];
-                    NumericUpDown upSpeed = Gui.Get<NumericUpDown>(form, "numCurrentUpSpeed");
-                    Action<int> edit = v => { upSpeed.Value = v; Gui.Call(form, "Control_Leave", upSpeed, EventArgs.Empty); };
+                SettingsFormCloseLoop form = Window<SettingsFormCloseLoop>(main);
+                Axis axis = Gui.Get<ECatSlave>(main, "slave").Axes[0];
+                NumericUpDown upSpeed = Gui.Get<NumericUpDown>(form, "numCurrentUpSpeed");
+                Action<int> edit = v => { upSpeed.Value = v; Gui.Call(form, "Control_Leave", upSpeed, EventArgs.Empty); };
 
-                    edit(7000);
-                    Assert.Equal(7000u, axis.CurrentUpSpeed);
+                edit(7000);
+                Assert.Equal(7000u, axis.CurrentUpSpeed);
 
-                    Gui.Call(form, "Serialize", file, Gui.Get<MotorSettings[]>(form, "MotorSetting")[0]);
-                    edit(3000);
-                    Assert.Equal(3000u, axis.CurrentUpSpeed);
-                    Gui.Call(form, "LoadFromFile", file);
-                    Assert.Equal(7000u, axis.CurrentUpSpeed);
-                    Assert.Equal(7000m, upSpeed.Value);
+                Gui.Call(form, "Serialize", file, Gui.Get<MotorSettings[]>(form, "MotorSetting")[0]);
+                edit(3000);
+                Assert.Equal(3000u, axis.CurrentUpSpeed);
+                Gui.Call(form, "LoadFromFile", file);
+                Assert.Equal(7000u, axis.CurrentUpSpeed);
+                Assert.Equal(7000m, upSpeed.Value);
 
-                    Gui.Get<ToolStripMenuItem>(form, "ToolStripLoadTemplate").DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "20").PerformClick();
-                    Assert.Equal(10, axis.RunCurrentGain);
-                    Assert.Equal(5000u, axis.CurrentUpSpeed);
+                Gui.Get<ToolStripMenuItem>(form, "ToolStripLoadTemplate").DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "20").PerformClick();
+                Assert.Equal(10, axis.RunCurrentGain);
+                Assert.Equal(5000u, axis.CurrentUpSpeed);
 
-                    Gui.Get<ToolStripMenuItem>(form, "ToolStripSaveFlash").PerformClick();
-                    edit(9000);
-                    Assert.Equal(9000u, axis.CurrentUpSpeed);
-                    Gui.Get<ToolStripMenuItem>(form, "ToolStripLoadFlash").PerformClick();
-                    Assert.Equal(5000u, axis.CurrentUpSpeed);
+                Gui.Get<ToolStripMenuItem>(form, "ToolStripSaveFlash").PerformClick();
+                edit(9000);
+                Assert.Equal(9000u, axis.CurrentUpSpeed);
+                Gui.Get<ToolStripMenuItem>(form, "ToolStripLoadFlash").PerformClick();
+                Assert.Equal(5000u, axis.CurrentUpSpeed);
 
-                    Assert.Equal(new[] { "Save to file succeeded.", "Save to flash sucess" }, boxes.Texts);
-                }
-                finally { Close(main); File.Delete(file); }
-            }
+                Assert.Equal(new[] { "Save to file succeeded.", "Save to flash sucess" }, boxes.Texts);
+            });
+            File.Delete(file);
         }
 
         [Fact]
         public void Scope_CapturesAMove()
         {
-            using (DriveSim sim = new DriveSim("SVR_K111"))
-            using (Gui.MessageBoxes boxes = new Gui.MessageBoxes())
+            WithMain("SVR_K111", (sim, main, boxes) =>
             {
-                MainForm main = Open(sim, "SVR-K111", boxes);
-                try
-                {
-                    Activate(main);
-                    ECatMotionUserCtrl ctrl = Window<ECatMotionUserCtrl>(main);
-                    Click(ctrl, "btnSVON");
-                    Assert.True(Gui.Pump(() => Gui.Get<Button>(ctrl, "btnSVON").Text == "OFF"));
+                Activate(main);
+                ECatMotionUserCtrl ctrl = Window<ECatMotionUserCtrl>(main);
+                Click(ctrl, "btnSVON");
+                Assert.True(Gui.Pump(() => Gui.Get<Button>(ctrl, "btnSVON").Text == "OFF"));
 
-                    FormScope scope = Window<FormScope>(main);
-                    Gui.Get<ComboBox>(scope, "cmbCh0Type").SelectedIndex = 1;
-                    Gui.Get<ComboBox>(scope, "cmbTriggerSource").SelectedIndex = 1;
-                    Gui.Get<ComboBox>(scope, "cmbTriggerCondition").SelectedIndex = 0;
-                    Gui.Get<NumericUpDown>(scope, "numCompareValue").Value = 1000;
-                    Click(scope, "btnStart");
-                    Assert.True(Gui.Pump(() => Gui.Get<Label>(scope, "lblState").Text == "Waiting for trigger"));
+                FormScope scope = Window<FormScope>(main);
+                Gui.Get<ComboBox>(scope, "cmbCh0Type").SelectedIndex = 1;
+                Gui.Get<ComboBox>(scope, "cmbTriggerSource").SelectedIndex = 1;
+                Gui.Get<ComboBox>(scope, "cmbTriggerCondition").SelectedIndex = 0;
+                Gui.Get<NumericUpDown>(scope, "numCompareValue").Value = 1000;
+                Click(scope, "btnStart");
+                Assert.True(Gui.Pump(() => Gui.Get<Label>(scope, "lblState").Text == "Waiting for trigger"));
 
-                    Axis axis = Gui.Get<Axis>(ctrl, "axis");
-                    axis.MaxVel = 20000;
-                    axis.MoveDist = 30000;
-                    Click(ctrl, "btnMoveCW");
-                    Assert.True(Gui.Pump(() => Gui.Get<int[][]>(scope, "records") != null, 15000), "state " + Gui.Get<Label>(scope, "lblState").Text);
+                Axis axis = Gui.Get<Axis>(ctrl, "axis");
+                axis.MaxVel = 20000;
+                axis.MoveDist = 30000;
+                Click(ctrl, "btnMoveCW");
+                Assert.True(Gui.Pump(() => Gui.Get<int[][]>(scope, "records") != null, 15000), "state " + Gui.Get<Label>(scope, "lblState").Text);
 
-                    int[] ch0 = Gui.Get<int[][]>(scope, "records")[0];
-                    Assert.InRange(ch0[0], 1000, 1100);
-                    Assert.True(ch0[1023] > ch0[0] + 10000);
-                    Assert.Empty(boxes.Texts);
-                }
-                finally { Close(main); }
-            }
+                int[] ch0 = Gui.Get<int[][]>(scope, "records")[0];
+                Assert.InRange(ch0[0], 1000, 1100);
+                Assert.True(ch0[1023] > ch0[0] + 10000);
+                Assert.Empty(boxes.Texts);
+            });
         }
 
         [Fact]
         public void Disconnect_ClosesWindowsAndLink()
         {
-            using (DriveSim sim = new DriveSim("STP_K111"))
-            using (Gui.MessageBoxes boxes = new Gui.MessageBoxes())
+            WithMain("STP_K111", (sim, main, boxes) =>
             {
-                MainForm main = Open(sim, "STP-K111", boxes);
-                try
-                {
-                    Form settings = Window<SettingsFormOpenLoop>(main);
-                    MbusCom link = Gui.Get<MbusCom>(main, "mbusCom");
-                    Gui.Get<ToolStripMenuItem>(main, "ToolStripDisconnect").PerformClick();
-                    Assert.False(link.Connected);
-                    Assert.False(Gui.Get<MenuStrip>(main, "menuSlave").Visible);
-                    Assert.True(settings.IsDisposed);
-                    Assert.True(Gui.Get<ToolStripMenuItem>(main, "ToolStripConnect").Enabled);
-                    Assert.Empty(boxes.Texts);
-                }
-                finally { Close(main); }
-            }
+                Form settings = Window<SettingsFormOpenLoop>(main);
+                MbusCom link = Gui.Get<MbusCom>(main, "mbusCom");
+                Gui.Get<ToolStripMenuItem>(main, "ToolStripDisconnect").PerformClick();
+                Assert.False(link.Connected);
+                Assert.False(Gui.Get<MenuStrip>(main, "menuSlave").Visible);
+                Assert.True(settings.IsDisposed);
+                Assert.True(Gui.Get<ToolStripMenuItem>(main, "ToolStripConnect").Enabled);
+                Assert.Empty(boxes.Texts);
+            });
         }
 
         [Fact]
         public void LinkLost_IsReportedAndWindowsDisabled()
         {
-            using (DriveSim sim = new DriveSim("SVR_K111"))
-            using (Gui.MessageBoxes boxes = new Gui.MessageBoxes())
+            WithMain("SVR_K111", (sim, main, boxes) =>
             {
-                MainForm main = Open(sim, "SVR-K111", boxes);
-                try
-                {
-                    Activate(main);
-                    sim.Stop();
-                    Assert.True(Gui.Pump(() => boxes.Texts.Contains("Slave is shutted down"), 15000));
-                    Assert.False(Gui.Get<ToolStripMenuItem>(main, "ToolStripActive").Enabled);
-                    Assert.False(Gui.Get<Panel>(Window<ECatMotionUserCtrl>(main), "panel1").Enabled);
-                }
-                finally { Close(main); }
-            }
+                Activate(main);
+                sim.Stop();
+                Assert.True(Gui.Pump(() => boxes.Texts.Contains("Slave is shutted down"), 15000));
+                Assert.False(Gui.Get<ToolStripMenuItem>(main, "ToolStripActive").Enabled);
+                Assert.False(Gui.Get<Panel>(Window<ECatMotionUserCtrl>(main), "panel1").Enabled);
+            });
         }
     }
 
