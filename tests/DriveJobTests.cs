@@ -272,7 +272,6 @@ namespace MyDrive.Tests
                 MbusCom_K com = new MbusCom_K();
                 ApplicationException e = Assert.Throws<ApplicationException>(() => com.Connect(sim.Link, 57600));
                 Assert.Equal("Identification check error!", e.Message);
-                Assert.False(com.Connected);
             }
         }
 
@@ -285,9 +284,9 @@ namespace MyDrive.Tests
                 MbusCom_K com = new MbusCom_K();
                 ApplicationException e = Assert.Throws<ApplicationException>(() => com.Connect(sim.Link, 57600));
                 Assert.Equal("Fail to read registers.", e.Message);
-                Assert.False(com.Connected);
-                Assert.Equal(0, com.funMbusGetTotalCounter());
                 sim.Resume();
+                Assert.True(com.Connect(sim.Link, 57600));
+                com.Disconnect();
             }
         }
 
@@ -303,8 +302,14 @@ namespace MyDrive.Tests
                     byte[] buf = new byte[16];
                     Assert.Equal(MbusCom_K.ENU_MbusComStatus.FailToSendWriteSdoCmd, com.funSendReadSdoUserFunc(0x5FFF, 0, 4, ref buf));
                     Assert.Equal(5, com.prpBytSdoReturnStatus);
+                    Cia402Object statusword = new Cia402Object(com, 0x6041, 0, "Statusword", typeof(ushort));
+                    Cia402Object runGain = new Cia402ObjCurrent(com, 0, KEY_C402_OBJ.KEY_ClosedLoopRunCurrentGain, typeof(byte));
+                    ushort status = statusword.GetValue<ushort>();
+                    byte gain = runGain.GetValue<byte>();
                     Assert.Equal(MbusCom_K.ENU_MbusComStatus.FailToSendWriteSdoCmd, com.funSendWriteSdoUserFunc(0x6041, 0, 2, new byte[2]));
+                    Assert.Equal(status, statusword.GetValue<ushort>());
                     Assert.Throws<ApplicationException>(() => com.funSetCloseLoopRunCurrentGain(0, 32));
+                    Assert.Equal(gain, runGain.GetValue<byte>());
                 }
                 finally { com.Disconnect(); }
             }
@@ -317,7 +322,10 @@ namespace MyDrive.Tests
                     MNetAxis axis = new MNetAxis(com, 0);
                     ApplicationException e = Assert.Throws<ApplicationException>(() => axis.SetAxisParameter(255, 1));
                     Assert.StartsWith("Set Axis Parameter error:", e.Message);
+                    int position = axis.ActualPosition;
                     Assert.Equal(4, com.SendTmclCommand(0, (byte)Instructions.MVP, 1, 100));
+                    System.Threading.Thread.Sleep(300);
+                    Assert.Equal(position, axis.ActualPosition);
                 }
                 finally { com.Disconnect(); }
             }

@@ -20,6 +20,7 @@
 #include <stdint.h>
 #include <stdlib.h>
 #include <string.h>
+#include <sys/ioctl.h>
 #include <termios.h>
 #include <time.h>
 #include <uchar.h>
@@ -286,11 +287,31 @@ static speed_t baud_code(int baud)
         { 921600, B921600 },
 #endif
     };
-    size_t best = 0;
-    for (size_t i = 1; i < sizeof tab / sizeof tab[0]; i++)   /* the nearest one we have */
-        if (labs((long)tab[i].baud - baud) < labs((long)tab[best].baud - baud))
-            best = i;
-    return tab[best].code;
+    for (size_t i = 0; i < sizeof tab / sizeof tab[0]; i++)
+        if (tab[i].baud == baud)
+            return tab[i].code;
+    return B0;                                      /* none: set_other_baud sets the rate */
+}
+
+/* Linux's struct termios2 (asm-generic/termbits.h, whose header clashes with <termios.h>). */
+struct termios2 {
+    tcflag_t c_iflag, c_oflag, c_cflag, c_lflag;
+    cc_t c_line;
+    cc_t c_cc[19];
+    speed_t c_ispeed, c_ospeed;
+};
+#define BOTHER 0010000
+
+/* A rate without a B constant (28800): given in c_ospeed, input at the output rate. */
+static int set_other_baud(int fd, int baud)
+{
+    struct termios2 t2;
+
+    if (ioctl(fd, TCGETS2, &t2) != 0)
+        return -1;
+    t2.c_cflag = (t2.c_cflag & ~(tcflag_t)(CBAUD | CIBAUD)) | BOTHER;
+    t2.c_ispeed = t2.c_ospeed = (speed_t)baud;
+    return ioctl(fd, TCSETS2, &t2);
 }
 
 int mbusMaster_openSerialProtocol(uint32_t h, const char *portName, int baudRate, int dataBits,
@@ -322,9 +343,12 @@ int mbusMaster_openSerialProtocol(uint32_t h, const char *portName, int baudRate
                      | (parity == 1 ? PARODD : 0);
         tio.c_cc[VMIN] = 0;
         tio.c_cc[VTIME] = 0;
-        cfsetispeed(&tio, sp);
-        cfsetospeed(&tio, sp);
-        if (tcsetattr(fd, TCSANOW, &tio) == 0 && fcntl(fd, F_SETFL, 0) == 0) {
+        if (sp != B0) {
+            cfsetispeed(&tio, sp);
+            cfsetospeed(&tio, sp);
+        }
+        if (tcsetattr(fd, TCSANOW, &tio) == 0 && (sp != B0 || set_other_baud(fd, baudRate) == 0)
+            && fcntl(fd, F_SETFL, 0) == 0) {
             tcflush(fd, TCIOFLUSH);
             p->fd = fd;
             p->charUs = (int)((1 + dataBits + (parity ? 1 : 0) + stopBits) * 1000000LL / baudRate);
