@@ -9,7 +9,7 @@ namespace MyDrive
     /// record type of both channels, trigger), starts and stops a capture, follows its state and
     /// draws the 1024 records of both channels once the capture is done.
     /// </summary>
-    public class FormScope : Form
+    public partial class FormScope : Form
     {
         private static readonly string[] RecordTypes = {
             "6062h Position demand", "6064h Position actual", "606Ch Velocity actual",
@@ -19,21 +19,6 @@ namespace MyDrive
 
         private Cia402Scope scope;
         private int[][] records = null;
-
-        private Panel panelSettings;
-        private ComboBox cmbTiming;
-        private ComboBox cmbCh0Axis;
-        private ComboBox cmbCh0Type;
-        private ComboBox cmbCh1Axis;
-        private ComboBox cmbCh1Type;
-        private ComboBox cmbTriggerSource;
-        private ComboBox cmbTriggerCondition;
-        private NumericUpDown numCompareValue;
-        private Button btnStart;
-        private Button btnStop;
-        private Label lblState;
-        private Panel plot;
-        private Timer timerState;
 
         public FormScope(ECatSlave slave)
         {
@@ -128,46 +113,6 @@ namespace MyDrive
                 using (Pen pen = new Pen(ChannelColors[c]))
                     e.Graphics.DrawLines(pen, pts);
             }
-        }
-
-        private ComboBox AddCombo(string label, int y)
-        {
-            panelSettings.Controls.Add(new Label { Text = label, Location = new Point(8, y + 3), Size = new Size(120, 21) });
-            ComboBox cmb = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(130, y), Size = new Size(170, 23) };
-            panelSettings.Controls.Add(cmb);
-            return cmb;
-        }
-
-        private void InitializeComponent()
-        {
-            panelSettings = new Panel { Location = new Point(0, 0), Size = new Size(310, 380) };
-            cmbTiming = AddCombo("Sampling time", 10);
-            cmbCh0Axis = AddCombo("Channel 0 axis", 42);
-            cmbCh0Type = AddCombo("Channel 0 record", 74);
-            cmbCh1Axis = AddCombo("Channel 1 axis", 106);
-            cmbCh1Type = AddCombo("Channel 1 record", 138);
-            cmbTriggerSource = AddCombo("Trigger source", 170);
-            cmbTriggerCondition = AddCombo("Trigger condition", 202);
-            panelSettings.Controls.Add(new Label { Text = "Compare value", Location = new Point(8, 237), Size = new Size(120, 21) });
-            numCompareValue = new NumericUpDown { Location = new Point(130, 234), Size = new Size(170, 23), Minimum = int.MinValue, Maximum = int.MaxValue };
-            btnStart = new Button { Text = "Start", Location = new Point(130, 270), Size = new Size(80, 28) };
-            btnStop = new Button { Text = "Stop", Location = new Point(220, 270), Size = new Size(80, 28) };
-            lblState = new Label { Text = States[0], Location = new Point(130, 310), Size = new Size(170, 21) };
-            btnStart.Click += btnStart_Click;
-            btnStop.Click += btnStop_Click;
-            panelSettings.Controls.AddRange(new Control[] { numCompareValue, btnStart, btnStop, lblState });
-
-            plot = new Panel { Location = new Point(316, 10), Size = new Size(600, 360), BorderStyle = BorderStyle.FixedSingle, BackColor = Color.White };
-            plot.Paint += plot_Paint;
-            timerState = new Timer { Interval = 200 };
-            timerState.Tick += timerState_Tick;
-
-            Controls.AddRange(new Control[] { panelSettings, plot });
-            ClientSize = new Size(926, 380);
-            FormBorderStyle = FormBorderStyle.FixedSingle;
-            MaximizeBox = false;
-            Name = "FormScope";
-            Text = "Scope";
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.IO.Ports;
 using System.Windows.Forms;
 
@@ -9,17 +8,10 @@ namespace MyDrive
     /// Connection dialog: picks a serial port and a drive model, opens the link that model needs
     /// and builds its slave. MainForm reads mbusCom and slave after an OK result.
     /// </summary>
-    public class Formconnection : Form
+    public partial class Formconnection : Form
     {
         public MbusCom mbusCom;
         public Slave slave;
-
-        private Label lblPort;
-        private Label lblModel;
-        private ComboBox cmbPort;
-        private ComboBox cmbModel;
-        private Button btnConnect;
-        private Button btnCancel;
 
         public Formconnection()
         {
@@ -72,26 +64,6 @@ namespace MyDrive
                 slave = null;
                 MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-        }
-
-        private void InitializeComponent()
-        {
-            lblPort = new Label { Text = "Port", Location = new Point(12, 15), Size = new Size(60, 23) };
-            lblModel = new Label { Text = "Drive", Location = new Point(12, 50), Size = new Size(60, 23) };
-            cmbPort = new ComboBox { Location = new Point(80, 12), Size = new Size(180, 23) };
-            cmbModel = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(80, 47), Size = new Size(180, 23) };
-            btnConnect = new Button { Text = "Connect", Location = new Point(80, 85), Size = new Size(85, 28) };
-            btnCancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(175, 85), Size = new Size(85, 28) };
-            btnConnect.Click += btnConnect_Click;
-            Controls.AddRange(new Control[] { lblPort, lblModel, cmbPort, cmbModel, btnConnect, btnCancel });
-            AcceptButton = btnConnect;
-            CancelButton = btnCancel;
-            ClientSize = new Size(275, 125);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = MinimizeBox = false;
-            ShowInTaskbar = false;
-            Name = "Formconnection";
-            Text = "Connection";
         }
     }
 }
