@@ -72,7 +72,10 @@ namespace MyDrive.Tests
             }
         }
 
-        /// <summary>Servo on, relative and absolute moves, stop and position reset in an Axis window.</summary>
+        /// <summary>
+        /// Servo on, relative and absolute moves, stop and position reset in an Axis window; the
+        /// move buttons stay locked while the servo is off.
+        /// </summary>
         static void RunAxisWindow(MotionUserCtrl ctrl, Label position, Gui.MessageBoxes boxes)
         {
             Axis axis = Gui.Get<Axis>(ctrl, "axis");
@@ -82,8 +85,15 @@ namespace MyDrive.Tests
             Gui.Call(ctrl, "TextBox_Leave", Gui.Get<TextBox>(ctrl, "txtTargetPosition"), EventArgs.Empty);
             Assert.Equal(10000, axis.MoveDist);
 
+            Button cw = Gui.Get<Button>(ctrl, "btnMoveCW");
+            Gui.Pump(() => false, 500);
+            Assert.False(cw.Enabled, "CW enabled with the servo off");
+
             Click(ctrl, "btnSVON");
             Assert.True(Gui.Pump(() => Gui.Get<Button>(ctrl, "btnSVON").Text == "OFF"));
+            ctrl.SetControlsEnabled(false);
+            ctrl.SetControlsEnabled(true);
+            Assert.True(Gui.Pump(() => Gui.Get<Button>(ctrl, "btnSVON").Text == "OFF"), "servo button not painted again");
             Click(ctrl, "btnMoveCW");
             Assert.True(Gui.Pump(() => position.Text == "10000"), "relative move ended at " + position.Text);
 
@@ -150,6 +160,9 @@ namespace MyDrive.Tests
                 Activate(main);
                 ECatMotionUserCtrl ctrl = Window<ECatMotionUserCtrl>(main);
                 RunAxisWindow(ctrl, Gui.Get<Label>(ctrl, "lblObj6064_i32PositionActualValue"), boxes);
+                Cia402Axis axis = (Cia402Axis)Gui.Get<Axis>(ctrl, "axis");
+                axis.prp6082h_u32EndVelocity = 500;
+                Assert.Equal(500u, axis.prp6082h_u32EndVelocity);
             });
         }
 
@@ -201,6 +214,27 @@ namespace MyDrive.Tests
         }
 
         [Fact]
+        public void SettingsM_SaveToFlashWritesTheTolerance_AFailedSaveIsNotReportedAsDone()
+        {
+            WithMain("SVR_M111", (sim, main, boxes) =>
+            {
+                ToolStripMenuItem saveFlash = Gui.Get<ToolStripMenuItem>(Window<SettingsFormCloseLoop>(main), "ToolStripSaveFlash");
+                MNetAxis axis = (MNetAxis)Gui.Get<MNetSlave>(main, "slave").Axes[0];
+                saveFlash.PerformClick();
+                uint tolerance = 0;
+                axis.GetAxisParameter((byte)Params.PositionCorrectionTolerance, ref tolerance);
+                Assert.Equal(16u, tolerance);                  // 51200 / 4000 * (1 + 0.25)
+
+                sim.Pause();
+                saveFlash.PerformClick();
+                sim.Resume();
+                Assert.Equal(2, boxes.Texts.Count);
+                Assert.Equal("Save to flash sucess", boxes.Texts[0]);
+                Assert.NotEqual("Save to flash sucess", boxes.Texts[1]);
+            });
+        }
+
+        [Fact]
         public void Scope_CapturesAMove()
         {
             WithMain("SVR_K111", (sim, main, boxes) =>
@@ -248,6 +282,20 @@ namespace MyDrive.Tests
         }
 
         [Fact]
+        public void Activate_RefusedByTheDrive_IsShownAndLeftInactive()
+        {
+            WithMain("SVR_K111", (sim, main, boxes) =>
+            {
+                ((MbusCom_K)Gui.Get<MbusCom>(main, "mbusCom")).funTransferMscState(MbusCom_K.ENU_MODBUS_MSC_CTL.TO_INIT);
+                ToolStripMenuItem active = Gui.Get<ToolStripMenuItem>(main, "ToolStripActive");
+                active.PerformClick();
+                Assert.False(active.Checked);
+                Assert.Equal("Activate", active.Text);
+                Assert.Equal(new[] { "Fail to transfer MSC state (to OP)." }, boxes.Texts);
+            });
+        }
+
+        [Fact]
         public void LinkLost_IsReportedAndWindowsDisabled()
         {
             WithMain("SVR_K111", (sim, main, boxes) =>
@@ -291,9 +339,30 @@ namespace MyDrive.Tests
         }
 
         [Fact]
+        public void ConnectM_Twice_KeepsTheOpenLink()
+        {
+            using (DriveSim sim = new DriveSim("SVR_M111"))
+            using (Gui.MessageBoxes boxes = new Gui.MessageBoxes())
+            {
+                MbusCom_M com = new MbusCom_M();
+                Assert.True(com.Connect(sim.Link, 57600));
+                try
+                {
+                    Assert.True(com.Connect(sim.Link, 57600));
+                    Assert.Equal(new[] { "Modbus is already connected!" }, boxes.Texts);
+                    uint resolution = 0;
+                    new MNetAxis(com, 0).GetAxisParameter((byte)Params.EncoderResolution, ref resolution);
+                    Assert.Equal(4000u, resolution);
+                }
+                finally { com.Disconnect(); }
+            }
+        }
+
+        [Fact]
         public void RefusedRequests_AreReportedNotApplied()
         {
             using (DriveSim sim = new DriveSim("SVR_K111"))
+            using (Gui.MessageBoxes boxes = new Gui.MessageBoxes())
             {
                 MbusCom_K com = new MbusCom_K();
                 Assert.True(com.Connect(sim.Link, 57600));
@@ -310,6 +379,9 @@ namespace MyDrive.Tests
                     Assert.Equal(status, statusword.GetValue<ushort>());
                     Assert.Throws<ApplicationException>(() => com.funSetCloseLoopRunCurrentGain(0, 32));
                     Assert.Equal(gain, runGain.GetValue<byte>());
+                    new Cia402Object(com, 0x6081, 0, "ProfileVelocity", typeof(float)).SetValue(1.5f);
+                    Assert.Equal(10000u, new Cia402Object(com, 0x6081, 0, "ProfileVelocity", typeof(uint)).GetValue<uint>());
+                    Assert.Equal(new[] { "Fail to set object 6081h:00(ProfileVelocity)" }, boxes.Texts);
                 }
                 finally { com.Disconnect(); }
             }

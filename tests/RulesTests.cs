@@ -267,5 +267,21 @@ namespace MyDrive.Tests
                     models.Items.Cast<object>().Select(o => o.ToString()).ToArray());
             }
         }
+
+        [Fact]
+        public void StatuswordCtrl_ErrorBitsAreRedInEveryMode()
+        {
+            using (SvrK112TcAdsTest.StatuswordCtrl ctrl = new SvrK112TcAdsTest.StatuswordCtrl())
+            {
+                Label[,] bits = (Label[,])Field(ctrl, "lblStswBit");
+                ctrl.SetMode(6);                               // homing: bit 13 is homing error
+                ctrl.Refresh((ushort)0x2000);
+                Assert.Equal(Color.Red, bits[13, 0].BackColor);
+                ctrl.SetMode(3);                               // unlisted mode: short names
+                ctrl.Refresh((ushort)0x0008);
+                Assert.Equal(Color.Red, bits[3, 0].BackColor);
+                Assert.Equal(Color.Gray, bits[13, 0].BackColor);
+            }
+        }
     }
 }

@@ -102,7 +102,8 @@ namespace MyDrive
 
         /// <summary>
         /// Setting this to true starts a new polling thread each time it is set, as long as manual
-        /// is true. Setting it to false makes propertyUpdate leave its loop after the current pass.
+        /// is true; an older loop leaves at its next pass. Setting it to false makes propertyUpdate
+        /// leave its loop after the current pass.
         /// </summary>
         public bool prpBolUpdate
         {
@@ -111,8 +112,8 @@ namespace MyDrive
             {
                 bolUpdate = value;
 
-                // The thread is only started on a true value. Writing true twice while polling is
-                // running starts a second loop alongside the first.
+                // The thread is only started on a true value. It replaces any loop still running,
+                // so writing true twice leaves one loop.
                 if ((value == true) && (this.manual == true))
                 {
                     this.threadUpdate = new System.Threading.Thread(new System.Threading.ThreadStart(this.propertyUpdate));
@@ -850,6 +851,7 @@ namespace MyDrive
             Cia402ObjDictionary.Add(0x607D_0220, new Cia402Object(this.m_objMbusCom, (ushort)(0x607D + SdoSlotOffset), 2, "SoftwarePositionLimitsMax", typeof(System.Int32)));
             Cia402ObjDictionary.Add(0x607E_0008, new Cia402Object(this.m_objMbusCom, (ushort)(0x607E + SdoSlotOffset), 0, "Polarity", typeof(System.Byte)));
             Cia402ObjDictionary.Add(0x6081_0000, new Cia402Object(this.m_objMbusCom, (ushort)(0x6081 + SdoSlotOffset), 0, "ProfileVelocity", typeof(System.UInt32)));
+            Cia402ObjDictionary.Add(0x6082_0020, new Cia402Object(this.m_objMbusCom, (ushort)(0x6082 + SdoSlotOffset), 0, "EndVelocity", typeof(System.UInt32)));
             Cia402ObjDictionary.Add(0x6083_0020, new Cia402Object(this.m_objMbusCom, (ushort)(0x6083 + SdoSlotOffset), 0, "ProfileAcceleration", typeof(System.UInt32)));
             Cia402ObjDictionary.Add(0x6084_0020, new Cia402Object(this.m_objMbusCom, (ushort)(0x6084 + SdoSlotOffset), 0, "ProfileDeceleration", typeof(System.UInt32)));
             Cia402ObjDictionary.Add(0x608F_0120, new Cia402Object(this.m_objMbusCom, (ushort)(0x608F + SdoSlotOffset), 1, "EncoderIncrements", typeof(System.UInt32)));
@@ -873,7 +875,7 @@ namespace MyDrive
         /// </summary>
         private void propertyUpdate()
         {
-            while (bolUpdate)
+            while (bolUpdate && this.threadUpdate == System.Threading.Thread.CurrentThread)
             {
                 int delay = 5;
 
@@ -1045,9 +1047,9 @@ namespace MyDrive
             // Bit 4 is the new set-point trigger. MoveMode 0 additionally sets bit 6, and any
             // other MoveMode leaves bit 6 clear.
             if (this.MoveMode == 0)
-                prp6040h_u16ControlWord = (UInt16)(prpBolBufferModeEnable ? 0x25F : 0x5F); //Move with abs, command buffered if prpBolBufferModeEnable is true, 
+                prp6040h_u16ControlWord = (UInt16)(prpBolBufferModeEnable ? 0x25F : 0x5F); //Move with rel (bit 6), command buffered if prpBolBufferModeEnable is true, 
             else
-                prp6040h_u16ControlWord = (UInt16)(prpBolBufferModeEnable ? 0x21F : 0x1F); //Move with rel, command buffered if prpBolBufferModeEnable is true, 
+                prp6040h_u16ControlWord = (UInt16)(prpBolBufferModeEnable ? 0x21F : 0x1F); //Move with abs, command buffered if prpBolBufferModeEnable is true, 
 
             System.Threading.Thread.Sleep(50);
             // Bit 4 is dropped again after 50 ms, so the next PPMove makes a new rising edge that
@@ -1061,10 +1063,10 @@ namespace MyDrive
         /// <param name="i32Dist"></param>
         public override void Move(Int32 i32Dist)
         {
-            this.threadUpdate = new System.Threading.Thread(new System.Threading.ParameterizedThreadStart(this.funMove));
-            this.threadUpdate.IsBackground = true;
-            this.threadUpdate.Priority = System.Threading.ThreadPriority.Highest;
-            this.threadUpdate.Start(i32Dist);
+            this.threadMovve = new System.Threading.Thread(new System.Threading.ParameterizedThreadStart(this.funMove));
+            this.threadMovve.IsBackground = true;
+            this.threadMovve.Priority = System.Threading.ThreadPriority.Highest;
+            this.threadMovve.Start(i32Dist);
         }
 
         /// <summary>

@@ -33,7 +33,11 @@ namespace MyDrive
 
         public override void SetValue(object value)
         {
-            funSetCurrentObject(u8AxisNo, value);
+            // Like the base write: polling pauses meanwhile, and a failure is shown to the user.
+            ++Cia402Object.isSetting;
+            if (MbusCom_K.ENU_MbusComStatus.NoError != funSetCurrentObject(u8AxisNo, value))
+                System.Windows.Forms.MessageBox.Show("Fail to set object " + ToString());
+            --Cia402Object.isSetting;
         }
 
         /// <summary>

@@ -71,7 +71,7 @@ namespace MyDrive
         /// Shared by all instances: while any SetValue is in progress, updateValue does not poll,
         /// so a write is not interleaved with background reads.
         /// </summary>
-        static int isSetting = 0;
+        protected static int isSetting = 0;
 
         public void updateValue<T>() where T : struct
         {
@@ -283,11 +283,9 @@ namespace MyDrive
                         case TypeCode.Int32:
                             (*((Int32*)writeDstPtr)) = (Int32)SetValue;
                             break;
-                        // Unsupported types leave the buffer all zero, and that buffer is still
-                        // written to the drive.
+                        // Unsupported types are refused, so no zeroed buffer reaches the drive.
                         default:
-                            SetValue = null;
-                            break;
+                            return ENU_C402_STATUS.INVALID_SDO_DATA_TYPE;
                     }
                 }
 

@@ -124,12 +124,14 @@ namespace MyDrive
             // handler calls this with false.
             timer1.Enabled = panel1.Enabled = isEnabled;
 
-            //  Disable controls if slave is not in the operational state
+            //  Disable controls if slave is not in the operational state; with no status word
+            //  recorded, the first tick after enabling paints the servo and fault state again.
             if (!isEnabled)
             {
                 lblMEL.BackColor = lblPEL.BackColor = lblORG.BackColor = lblEMG.BackColor = lblIDX.BackColor = lblINP.BackColor = MioDisabledBackColor;
                 btnSVON.BackColor = ServoOffColor;
                 btnSVON.Text = "ON";
+                statusWordOld = 0;
             }
             ecatAxis = axis as Cia402Axis;
             // prpBolUpdate is written only when it changes. It is true only while the panel is

@@ -81,8 +81,8 @@ namespace MyDrive
 
         private void backgroundWorker1_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
-            // e.Result is null if DoWork threw, and this unboxing would then throw as well.
-            uint errCode = (uint)e.Result;
+            // If DoWork threw, e.Error holds the exception and reading e.Result would throw it.
+            uint errCode = e.Error != null ? (uint)EZCBSL.ErrorCodes.ERROR_UNKNOWN : (uint)e.Result;
             if (errCode != (uint)EZCBSL.ErrorCodes.NO_ERROR)
                 MessageBox.Show(((EZCBSL.ErrorCodes)errCode).ToString(), "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
 

@@ -367,7 +367,7 @@ namespace MyDrive
             set
             {
                 SetAxisParameter((byte)Params.PositionCorrectionTolerance,
-                    (uint)(51200 / encoderResolution * (value + 0.25)));
+                    (uint)((double)51200 / encoderResolution * (value + 0.25)));
                 positionCorrectionTolerance = value;
             }
         }
@@ -580,9 +580,9 @@ namespace MyDrive
         }
 
         /// <summary>
-        /// Loads the cache from the drive. EncoderResolution must be read before the deviation and
-        /// window, because both are converted with it. The window conversion undoes the +0.5
-        /// applied in the PositionWindow setter.
+        /// Loads the cache from the drive. EncoderResolution must be read before the tolerance,
+        /// deviation and window, because all three are converted with it. The tolerance and window
+        /// conversions undo the +0.25 and +0.5 applied in their setters.
         /// </summary>
         public override void Initialize()
         {
@@ -604,7 +604,7 @@ namespace MyDrive
             GetAxisParameter((byte)Params.EncoderResolution, ref val);
             encoderResolution = val;
             GetAxisParameter((byte)Params.PositionCorrectionTolerance, ref val);
-            positionCorrectionTolerance = (byte)val;
+            positionCorrectionTolerance = (byte)Math.Round(val * ((double)encoderResolution / 51200) - 0.25);
             GetAxisParameter((byte)Params.GearRatio, ref val);
             gearRatio = val;
             GetAxisParameter((byte)Params.MaxPositionDeviation, ref val);

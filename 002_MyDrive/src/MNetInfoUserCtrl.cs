@@ -63,7 +63,7 @@ namespace MyDrive
 
                 // The port is read before disconnect so the update dialog can reopen the same
                 // port.
-                string port = mbus.MbusPort;
+                string port = mbus?.MbusPort;
 
                 if (mbus != null && mbus.Connected)         // Set Bootloader             
                 {
@@ -93,6 +93,7 @@ namespace MyDrive
                 f.Dispose();
 
             }
+            myOpenFileDialog.Dispose();
         }
     }
 }

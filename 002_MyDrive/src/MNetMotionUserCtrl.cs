@@ -58,7 +58,8 @@ namespace MyDrive
         public override void SetControlsEnabled(bool isOP)
         {
             // Besides switching off panel1 and timer1, a false value paints the RDY, ALM and INP
-            // lamps gray and shows the servo button as off.
+            // lamps gray and shows the servo button as off; the cached servo state is cleared so
+            // that the first tick after enabling paints the button again.
             bool fEnable = isOP;
             timer1.Enabled = panel1.Enabled = fEnable;
             if (!fEnable)
@@ -66,6 +67,7 @@ namespace MyDrive
                 lblRDY.BackColor = lblALM.BackColor = lblINP.BackColor = MioDisabledBackColor;
                 btnSVON.BackColor = ServoOffColor;
                 btnSVON.Text = "ON";
+                isSVON = null;
             }
         }
 
@@ -130,7 +132,9 @@ namespace MyDrive
                         // from being issued on every still tick.
                         bool repeat = !timerRepeat.Enabled && axis.RepeatEnabled;
                         if (repeat) timerRepeat.Start();
-                        btnMoveCW.Enabled = btnMoveCCW.Enabled = !repeat;
+                        // The jog buttons stay locked while repeat mode is on, and otherwise
+                        // follow the stop button's RDY and ramp-mode rule.
+                        btnMoveCW.Enabled = btnMoveCCW.Enabled = btnStop.Enabled && !axis.RepeatEnabled;
                     }
                     // Stored after the comparison so the next tick compares against this tick's
                     // position.

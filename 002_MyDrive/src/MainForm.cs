@@ -186,8 +186,8 @@ namespace MyDrive
 				form.Hide();
 			}
 			ToolStripMenuItem item = (ToolStripMenuItem)form.Tag;
-			// Toggling the item keeps the menu state in step with the hidden window.
-			item.Checked = !item.Checked;
+			// Unchecking the item keeps the menu state in step with the hidden or closed window.
+			item.Checked = false;
 		}
 
 		private void Item_CheckedChanged(object sender, EventArgs e)
@@ -339,6 +339,10 @@ namespace MyDrive
 			catch (Exception ex)
 			{
 				Debug.WriteLine(ex.Message);
+				// A failed change leaves the slave inactive: unchecking runs the deactivation above
+				// once, and a failure there finds the item unchecked already. The error is shown.
+				ToolStripActive.Checked = false;
+				MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
 

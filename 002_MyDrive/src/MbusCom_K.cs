@@ -201,12 +201,14 @@ namespace MyDrive
         }
         /// <summary>
         /// Order matters: init MSC, switch to Modbus mode, start the keep-alive, then step INIT to
-        /// PREOP to SAFEOP with 50 ms between steps. If Connect returns false, the commands still
-        /// run on a zero handle.
+        /// PREOP to SAFEOP with 50 ms between steps. If Connect returns false, so does this, and
+        /// no command is sent.
         /// </summary>
         public override bool ConnectEx(string strPortName, int baudRate)
         {
             bool bolRet = Connect(strPortName, baudRate);
+            if (!bolRet)
+                return bolRet;
             funInitMSC();
             funSetBusMode(ENU_BUS_MODE.MODBUS);
             funMbusStartWorkCounter();
@@ -223,9 +225,10 @@ namespace MyDrive
         {
             if (m_hMbusProtocol != 0)
             {
-                // Only clears the loop flag; the thread exits within one 100 ms sleep and is not
-                // joined before the protocol is closed.
+                // Clears the loop flag and waits for the keep-alive thread to leave its loop, so it
+                // no longer uses the handle when the protocol is closed.
                 ifunDestoryWorkCounterThread();
+                m_WorkCounterThread?.Join();
                 MbusMaster.mbusMaster_closeProtocol(m_hMbusProtocol);
                 MbusMaster.mbusMaster_destroyProtocol(m_hMbusProtocol);
                 m_hMbusProtocol = 0;

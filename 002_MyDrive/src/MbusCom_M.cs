@@ -65,7 +65,9 @@ namespace MyDrive
             catch (ApplicationException excep)
             {
                 MessageBox.Show(excep.Message);
-                Disconnect();
+                // A link that was already connected stays open.
+                if (!Connected)
+                    Disconnect();
             }
 
 

@@ -199,7 +199,8 @@ namespace MyDrive
                     break;
 
                 case SaveTarget.Flash:
-                    WriteSettingInFlash();
+                    if (!WriteSettingInFlash())
+                        break;
                     // This blocks the UI thread for 3 s after writing flash, before the warnings
                     // are cleared.
                     System.Threading.Thread.Sleep(3000);
@@ -310,7 +311,7 @@ namespace MyDrive
             LoadFromSettings(axis.DefaultMotorSettings.Clone());
         }
 
-        private void WriteSettingInFlash()
+        private bool WriteSettingInFlash()
         {
             try
             {
@@ -325,7 +326,9 @@ namespace MyDrive
             catch (ApplicationException exc)
             {
                 MessageBox.Show(exc.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
             }
+            return true;
         }
 
         #region UpdateControlsCore

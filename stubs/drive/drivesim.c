@@ -138,7 +138,7 @@ static const Obj od[] = {
     {0x6062, 0, 4, RO, 0}, {0x6063, 0, 4, RO, 0}, {0x6064, 0, 4, RO, 0}, {0x6067, 0, 4, PAR, 50},
     {0x606C, 0, 4, RO, 0}, {0x607A, 0, 4, 0, 0}, {0x607C, 0, 4, PAR, 0},
     {0x607D, 1, 4, PAR, -2000000000}, {0x607D, 2, 4, PAR, 2000000000}, {0x607E, 0, 1, PAR, 0},
-    {0x6081, 0, 4, PAR, 10000}, {0x6083, 0, 4, PAR, 50000}, {0x6084, 0, 4, PAR, 50000},
+    {0x6081, 0, 4, PAR, 10000}, {0x6082, 0, 4, PAR, 0}, {0x6083, 0, 4, PAR, 50000}, {0x6084, 0, 4, PAR, 50000},
     {0x608F, 1, 4, PAR, 4000}, {0x608F, 2, 4, PAR, 1}, {0x6091, 1, 4, PAR, 1}, {0x6091, 2, 4, PAR, 1},
     {0x6092, 1, 4, PAR, 4000}, {0x6092, 2, 4, PAR, 1},
     {0x6098, 0, 1, PAR, 35}, {0x6099, 1, 4, PAR, 1000}, {0x6099, 2, 4, PAR, 1000},
@@ -373,8 +373,9 @@ static int k_fc65(const uint8_t *q, int ql, uint8_t *r)
     case 1: bus_mode = rv = v; break;
     case 2: rv = bus_mode; break;
     case 3: msc_state = 0; k_disable_all(); break;
-    case 4:
-        if (v == 0 || v == 1 || v == 2 || v == 4 || v == 8) {
+    case 4:                                               /* SAFEOP and OP not from INIT */
+        if ((v == 2 || v == 4) && msc_state == 0) st = 2;
+        else if (v == 0 || v == 1 || v == 2 || v == 4 || v == 8) {
             msc_state = rv = v;
             if (v == 0) k_disable_all();
         } else st = 2;

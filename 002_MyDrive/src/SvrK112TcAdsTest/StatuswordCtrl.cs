@@ -130,9 +130,10 @@ namespace SvrK112TcAdsTest
                 {
                     if ((stsw & (1 << i)) != 0)
                     {
-                        // This matches on the label text, so which bits can turn red depends on
-                        // the mode last passed to SetMode.
-                        if (lblStswBit[i, j].Text.Equals("fault") || lblStswBit[i, j].Text.Equals("internal limit active") || lblStswBit[i, j].Text.Equals("following error"))
+                        // This matches on the label text, full or short, so which bits can turn
+                        // red depends on the mode last passed to SetMode.
+                        if (lblStswBit[i, j].Text.Equals("fault") || lblStswBit[i, j].Text.Equals("internal limit active") || lblStswBit[i, j].Text.Equals("following error")
+                            || lblStswBit[i, j].Text.Equals("homing error") || lblStswBit[i, j].Text.Equals("f") || lblStswBit[i, j].Text.Equals("ila"))
                             lblStswBit[i, j].BackColor = ErrorBackColor;
                         else
                             lblStswBit[i, j].BackColor = ActiveBackColor;
