@@ -96,7 +96,7 @@ namespace MyDrive
         private MbusCom_K m_objMbusCom = null;
         private bool manual = true;
         protected System.Threading.Thread threadUpdate = null;
-        protected System.Threading.Thread threadMovve = null;
+        protected System.Threading.Thread threadMove = null;
         private bool bolUpdate = false;
         private ushort SdoSlotOffset;
 
@@ -181,7 +181,7 @@ namespace MyDrive
             set { Cia402ObjDictionary[0x1018_0320].SetValue(value); }
         }
 
-        public uint prp1018h04_u32SeriesNumber
+        public uint prp1018h04_u32SerialNumber
         {
             get { return Cia402ObjDictionary[0x1018_0420].GetValue<System.UInt32>(); }
             set { Cia402ObjDictionary[0x1018_0420].SetValue(value); }
@@ -270,7 +270,7 @@ namespace MyDrive
         /// <summary>
         /// ///6061h ModeOfOperationDisplay
         /// </summary>
-        public SByte prp6061h_i8ModeOfOperationalDisplay
+        public SByte prp6061h_i8ModeOfOperationDisplay
         {
             get { return Cia402ObjDictionary[0x6061_0008].GetValue<System.SByte>(); }
         }
@@ -288,7 +288,7 @@ namespace MyDrive
             while (true)
             {
                 System.Threading.Thread.Sleep(1);
-                if (prp6061h_i8ModeOfOperationalDisplay == mode)
+                if (prp6061h_i8ModeOfOperationDisplay == mode)
                     return;
                 if (++retry >= 200)
                     throw new ApplicationException("Fail to change ModeOfOperation!");
@@ -510,7 +510,7 @@ namespace MyDrive
         /// <summary>
         /// ///609Ah Homing Acceleration
         /// </summary>
-        public UInt32 prp609Ah_u32ProfileAcceleration
+        public UInt32 prp609Ah_u32HomingAcceleration
         {
             get { return Cia402ObjDictionary[0x609A_0020].GetValue<System.UInt32>(); }
             set { Cia402ObjDictionary[0x609A_0020].SetValue(value); }
@@ -546,7 +546,7 @@ namespace MyDrive
 
         public override byte InitCurrentGain
         {
-            get { return Cia402ObjDictionary[0x2031_0108].GetValue<System.Byte>(); }
+            get { return Cia402ObjDictionary[(uint)KEY_C402_OBJ.KEY_ClosedLoopInitCurrentGain].GetValue<System.Byte>(); }
             set
             {
                 // This value goes to the drive through funSetCloseLoopInitCurrentGain, while the
@@ -560,7 +560,7 @@ namespace MyDrive
 
         public override byte RunCurrentGain
         {
-            get { return Cia402ObjDictionary[0x2031_0208].GetValue<System.Byte>(); }
+            get { return Cia402ObjDictionary[(uint)KEY_C402_OBJ.KEY_ClosedLoopRunCurrentGain].GetValue<System.Byte>(); }
             set
             {
                 if (value > 31)
@@ -641,7 +641,7 @@ namespace MyDrive
 
         public byte OpenLoopCurrentGain
         {
-            get { return Cia402ObjDictionary[0x2041_0008].GetValue<System.Byte>(); }
+            get { return Cia402ObjDictionary[(uint)KEY_C402_OBJ.KEY_OpenLoopCurrentGain].GetValue<System.Byte>(); }
             set
             {
                 if (value > 31)
@@ -650,7 +650,7 @@ namespace MyDrive
             }
         }
 
-        public byte prp2044h_u8OpenedLoopCurrentScale
+        public byte prp2044h_u8OpenLoopCurrentScale
         {
             get { return Cia402ObjDictionary[0x2044_0008].GetValue<System.Byte>(); }
         }
@@ -676,7 +676,7 @@ namespace MyDrive
             this.m_bolBufferModeEnable = false;
             // Each axis owns a 0x800-wide block of object indices. Axis 0 uses the plain indices,
             // axis 1 adds 0x800, axis 2 adds 0x1000.
-            SdoSlotOffset = (ushort)(0x800 * axisNo);
+            SdoSlotOffset = (ushort)(Cia402Object.CST_SDO_SLOT_OFFSET * axisNo);
 
             // The dictionary must be filled before the revision number is read on the next line.
             // Otherwise the lookup of key 0x1018_0320 throws KeyNotFoundException.
@@ -693,7 +693,7 @@ namespace MyDrive
         /// </summary>
         public override void Initialize()
         {
-            prp6098h_i8HomeMethod = (sbyte)35; // HomeMethod : Current position as home point
+            prp6098h_i8HomeMethod = 35; // HomeMethod : Current position as home point
             // Limits of plus and minus 2,000,000,000 leave the position range effectively
             // unbounded within Int32.
             prp607Dh01_SoftwarePositionLimitsMin = -2000000000; // Disable negative software limit
@@ -754,13 +754,13 @@ namespace MyDrive
                 // and feed-constant shaft revolutions are all 1, and the feed equals the encoder
                 // increments.
                 prp608Fh01_u32EncoderIncrements = settings.EncoderIncrements;
-                prp608Fh02_u32MotorRevolutions = (uint)1;
-                prp6091h01_u32GearRatioMotorRevolutions = (uint)1;
-                prp6091h02_u32GearRatioShaftRevolutions = (uint)1;
+                prp608Fh02_u32MotorRevolutions = 1;
+                prp6091h01_u32GearRatioMotorRevolutions = 1;
+                prp6091h02_u32GearRatioShaftRevolutions = 1;
                 // This overwrites the feed constant written from CommandResolution above, so in
                 // closed loop the feed ends up equal to EncoderIncrements.
                 prp6092h01_u32FeedConstantFeed = settings.EncoderIncrements;
-                prp6092h02_u32FeedConstantShaftRevolutions = (uint)1;
+                prp6092h02_u32FeedConstantShaftRevolutions = 1;
                 MaximumCurrent = settings.ClosedLoopMaximumCurrent;
                 MinimumCurrent = settings.ClosedLoopMinimumCurrent;
                 InitCurrentGain = settings.ClosedLoopInitCurrentGain;
@@ -773,12 +773,12 @@ namespace MyDrive
             else
             {
                 MotorResolution = settings.MotorResolution;
-                prp6091h01_u32GearRatioMotorRevolutions = (uint)1;
-                prp6091h02_u32GearRatioShaftRevolutions = (uint)1;
+                prp6091h01_u32GearRatioMotorRevolutions = 1;
+                prp6091h02_u32GearRatioShaftRevolutions = 1;
                 // In open loop the feed constant likewise ends up equal to MotorResolution,
                 // replacing CommandResolution.
                 prp6092h01_u32FeedConstantFeed = settings.MotorResolution;
-                prp6092h02_u32FeedConstantShaftRevolutions = (uint)1;
+                prp6092h02_u32FeedConstantShaftRevolutions = 1;
                 OpenLoopRunCurrent = settings.OpenLoopRunCurrent;
                 OpenLoopStopCurrent = settings.OpenLoopStopCurrent;
                 OpenLoopCurrentGain = settings.OpenLoopCurrentGain;
@@ -813,8 +813,8 @@ namespace MyDrive
             Cia402ObjDictionary.Add(0x2030_0208, new Cia402Object(this.m_objMbusCom, (ushort)(0x2030 + SdoSlotOffset), 2, "ClosedLoopCurrent_Minmum", typeof(System.Byte)));
             // These gain entries are built from the axis number and a key rather than an index.
             // Their setters write through dedicated MbusCom_K calls, not through SetValue.
-            Cia402ObjDictionary.Add(0x2031_0108, new Cia402ObjCurrent(this.m_objMbusCom, (byte)AxisNo, KEY_C402_OBJ.KEY_ClosedLoopInitCurrentGain, typeof(System.Byte)));
-            Cia402ObjDictionary.Add(0x2031_0208, new Cia402ObjCurrent(this.m_objMbusCom, (byte)AxisNo, KEY_C402_OBJ.KEY_ClosedLoopRunCurrentGain, typeof(System.Byte)));
+            Cia402ObjDictionary.Add((uint)KEY_C402_OBJ.KEY_ClosedLoopInitCurrentGain, new Cia402ObjCurrent(this.m_objMbusCom, (byte)AxisNo, KEY_C402_OBJ.KEY_ClosedLoopInitCurrentGain, typeof(System.Byte)));
+            Cia402ObjDictionary.Add((uint)KEY_C402_OBJ.KEY_ClosedLoopRunCurrentGain, new Cia402ObjCurrent(this.m_objMbusCom, (byte)AxisNo, KEY_C402_OBJ.KEY_ClosedLoopRunCurrentGain, typeof(System.Byte)));
 
             Cia402ObjDictionary.Add(0x2032_0010, new Cia402Object(this.m_objMbusCom, (ushort)(0x2032 + SdoSlotOffset), 0, "ClosedLoop_PositionGain", typeof(System.UInt32)));
             Cia402ObjDictionary.Add(0x2033_0120, new Cia402Object(this.m_objMbusCom, (ushort)(0x2033 + SdoSlotOffset), 1, "ClosedLoop_Current_UpSpeed", typeof(System.UInt32)));
@@ -827,7 +827,7 @@ namespace MyDrive
 
             Cia402ObjDictionary.Add(0x2040_0108, new Cia402Object(this.m_objMbusCom, (ushort)(0x2040 + SdoSlotOffset), 1, "OpenLoopRunCurrent", typeof(System.Byte)));
             Cia402ObjDictionary.Add(0x2040_0208, new Cia402Object(this.m_objMbusCom, (ushort)(0x2040 + SdoSlotOffset), 2, "OpenLoopStopCurrent", typeof(System.Byte)));
-            Cia402ObjDictionary.Add(0x2041_0008, new Cia402ObjCurrent(this.m_objMbusCom, (byte)AxisNo, KEY_C402_OBJ.KEY_OpenLoopCurrentGain, typeof(System.Byte)));
+            Cia402ObjDictionary.Add((uint)KEY_C402_OBJ.KEY_OpenLoopCurrentGain, new Cia402ObjCurrent(this.m_objMbusCom, (byte)AxisNo, KEY_C402_OBJ.KEY_OpenLoopCurrentGain, typeof(System.Byte)));
             Cia402ObjDictionary.Add(0x2044_0008, new Cia402Object(this.m_objMbusCom, (ushort)(0x2044 + SdoSlotOffset), 0, "OpenedLoop_CurrenScale", typeof(System.Byte), this.manual));
             Cia402ObjDictionary.Add(0x2045_0010, new Cia402Object(this.m_objMbusCom, (ushort)(0x2045 + SdoSlotOffset), 0, "OpenLoopPowerDownDelay", typeof(System.UInt16)));
 
@@ -917,7 +917,7 @@ namespace MyDrive
         /// This is a lighter pass that refreshes only the status word and actual position, giving
         /// at least 30 ms per cycle.
         /// </summary>
-        private void propertyUpdate_2()
+        private void propertyUpdateStatusAndPosition()
         {
             while (bolUpdate)
             {
@@ -1015,7 +1015,7 @@ namespace MyDrive
             // Homing speed comes from MaxVel, and acceleration is that speed divided by Tacc. For
             // example, 10000 / 2 gives 5000.
             prp6099h01_u32HomeSpeedSearchSwitch = MaxVel;
-            prp609Ah_u32ProfileAcceleration = (uint)Math.Round((double)(prp6099h01_u32HomeSpeedSearchSwitch / Tacc));
+            prp609Ah_u32HomingAcceleration = (uint)Math.Round(prp6099h01_u32HomeSpeedSearchSwitch / Tacc);
 
             prp6040h_u16ControlWord = 0x0F; // Enable operation
             System.Threading.Thread.Sleep(20);
@@ -1035,8 +1035,8 @@ namespace MyDrive
             // Acceleration and deceleration are derived from the profile velocity and the ramp
             // times. For example, with velocity 10000, Tacc 4 and Tdec 5, they are 2500 and 2000.
             prp6081h_u32ProfileVelocity = MaxVel;
-            prp6083h_u32ProfileAcceleration = (uint)Math.Round((double)(prp6081h_u32ProfileVelocity / Tacc));
-            prp6084h_u32ProfileDeceleration = (uint)Math.Round((double)(prp6081h_u32ProfileVelocity / Tdec));
+            prp6083h_u32ProfileAcceleration = (uint)Math.Round(prp6081h_u32ProfileVelocity / Tacc);
+            prp6084h_u32ProfileDeceleration = (uint)Math.Round(prp6081h_u32ProfileVelocity / Tdec);
 
             prp607Ah_i32TargetPositionValue = dist;
 
@@ -1063,22 +1063,22 @@ namespace MyDrive
         /// <param name="i32Dist"></param>
         public override void Move(Int32 i32Dist)
         {
-            this.threadMovve = new System.Threading.Thread(new System.Threading.ParameterizedThreadStart(this.funMove));
-            this.threadMovve.IsBackground = true;
-            this.threadMovve.Priority = System.Threading.ThreadPriority.Highest;
-            this.threadMovve.Start(i32Dist);
+            this.threadMove = new System.Threading.Thread(new System.Threading.ParameterizedThreadStart(this.funMove));
+            this.threadMove.IsBackground = true;
+            this.threadMove.Priority = System.Threading.ThreadPriority.Highest;
+            this.threadMove.Start(i32Dist);
         }
 
         /// <summary>
         /// The action depends on the mode the drive currently reports. In homing mode the distance
         /// is ignored. In any mode other than homing or profile-position, nothing is sent.
         /// </summary>
-        private void funMove(object i32Dist)
+        private void funMove(object objDist)
         {
-            if (prp6061h_i8ModeOfOperationalDisplay == (sbyte)C402_OP_MODES.MODE_HOME)
+            if (prp6061h_i8ModeOfOperationDisplay == (sbyte)C402_OP_MODES.MODE_HOME)
                 HomeMove();
-            else if (prp6061h_i8ModeOfOperationalDisplay == (sbyte)C402_OP_MODES.MODE_PP)
-                PPMove((Int32)i32Dist);
+            else if (prp6061h_i8ModeOfOperationDisplay == (sbyte)C402_OP_MODES.MODE_PP)
+                PPMove((Int32)objDist);
         }
 
         /// <summary>
@@ -1092,7 +1092,7 @@ namespace MyDrive
             UpdateDefaultMotorSettings();
         }
 
-        public void funRestorDefaultParameters()
+        public void funRestoreDefaultParameters()
         {
             // The restore is triggered by writing this fixed value to 0x1011 subindex 1. No local
             // settings are updated here.

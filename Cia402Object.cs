@@ -32,7 +32,7 @@ namespace MyDrive
         public Byte prpU8Subindex { get; private set; }
 
         [XmlIgnore]
-        Object prevValue = (Object)0;
+        Object prevValue = 0;
 
         [XmlIgnore]
         public Boolean prpBolManualUpdate { get; private set; } = false;
@@ -122,18 +122,17 @@ namespace MyDrive
                 }
 
                 ENU_C402_STATUS enuReturn;
-                int i = CST_SDO_READ_DATA_MAX_SIZE;
-                byte[] SdoReg8Value = new byte[i];
-                enuReturn = funReadSdoRegByDataSize(prpU16Index, prpU8Subindex, (byte)i, ref SdoReg8Value);
+                int sizeData = CST_SDO_READ_DATA_MAX_SIZE;
+                byte[] SdoReg8Value = new byte[sizeData];
+                enuReturn = funReadSdoRegByDataSize(prpU16Index, prpU8Subindex, (byte)sizeData, ref SdoReg8Value);
 
                 if (ENU_C402_STATUS.NO_ERROR != enuReturn)
                 {
                     throw new System.Exception("Invalid SDO KEY:0x" + ToString() + "h in OD !");
                 }
 
-                TypeCode codeDataType = Type.GetTypeCode(prpTypDataType);
                 String str = "";
-                for (int j = 0; j < i; j++)
+                for (int j = 0; j < sizeData; j++)
                 {
                     if (SdoReg8Value[j] == 0) break;
                     str += ((Char)SdoReg8Value[j]).ToString();
@@ -161,14 +160,14 @@ namespace MyDrive
                 }
 
                 ENU_C402_STATUS enuReturn = ENU_C402_STATUS.NO_ERROR;
-                T s32ReadSdoRegVal = funGetCia402Sdo<T>(ref enuReturn);
+                T readSdoRegVal = funGetCia402Sdo<T>(ref enuReturn);
 
                 if (ENU_C402_STATUS.NO_ERROR != enuReturn)
                 {
                     throw new System.Exception("Invalid SDO KEY:0x" + ToString() + "h in OD !");
                 }
 
-                return s32ReadSdoRegVal;
+                return readSdoRegVal;
             }
             catch (System.Exception er)
             {
@@ -179,7 +178,7 @@ namespace MyDrive
 
         private T funGetCia402Sdo<T>(ref ENU_C402_STATUS enuCia402AxisStatus) where T : struct
         {
-            byte[] SdoReg8Value = new byte[16];
+            byte[] SdoReg8Value = new byte[CST_SDO_READ_DATA_MAX_SIZE];
             // The transfer size comes from the declared data type, not from T, so T should have
             // the same layout as prpTypDataType.
             int sizeData = Marshal.SizeOf(prpTypDataType);
@@ -191,7 +190,6 @@ namespace MyDrive
                 return default(T);
             else
             {
-                TypeCode codeDataType = Type.GetTypeCode(prpTypDataType);
                 return SdoReg8Value.As<T>(0);
             }
         }
@@ -203,13 +201,11 @@ namespace MyDrive
 
         ENU_C402_STATUS funReadSdoRegByDataSize(UInt16 au16Index, UInt16 au16SubIndex, Byte au8DataSize, ref Byte[] au8ReadBuff)
         {
-            var Byte8DataSize = au8DataSize;
-
             // Requests larger than the 16-byte buffer are refused before anything goes on the bus.
-            if (CST_SDO_READ_DATA_MAX_SIZE < Byte8DataSize)
+            if (CST_SDO_READ_DATA_MAX_SIZE < au8DataSize)
                 return ENU_C402_STATUS.INVALID_SDO_DATA_TYPE;
 
-            var enuMbusReadResult = m_objMbusCom.funSendReadSdoUserFunc(au16Index, au16SubIndex, Byte8DataSize, ref au8ReadBuff);
+            var enuMbusReadResult = m_objMbusCom.funSendReadSdoUserFunc(au16Index, au16SubIndex, au8DataSize, ref au8ReadBuff);
 
             if (MbusCom_K.ENU_MbusComStatus.NoError != enuMbusReadResult)
                 return ENU_C402_STATUS.FAIL_TO_GET_SDO_REGISTER;
@@ -239,9 +235,9 @@ namespace MyDrive
             }
         }
 
-        unsafe ENU_C402_STATUS funSetCia402Sdo(object SetValue)
+        unsafe ENU_C402_STATUS funSetCia402Sdo(object objSetValue)
         {
-            byte[] SdoReg8Value = new byte[16];
+            byte[] SdoReg8Value = new byte[CST_SDO_WRITE_DATA_MAX_SIZE];
 
             ENU_C402_STATUS enuReturn;
             int sizeData = Marshal.SizeOf(prpTypDataType);
@@ -259,29 +255,29 @@ namespace MyDrive
                     switch (codeDataType)
                     {
                         case TypeCode.Boolean:
-                            (*((Boolean*)writeDstPtr)) = (Boolean)SetValue;
-                            SetValue = (*((Byte*)writeDstPtr) != 0);
+                            (*((Boolean*)writeDstPtr)) = (Boolean)objSetValue;
+                            objSetValue = (*((Byte*)writeDstPtr) != 0);
                             break;
                         case TypeCode.Byte:
-                            (*((Byte*)writeDstPtr)) = (Byte)SetValue;
+                            (*((Byte*)writeDstPtr)) = (Byte)objSetValue;
                             break;
                         case TypeCode.Char:
-                            (*((Char*)writeDstPtr)) = (Char)SetValue;
+                            (*((Char*)writeDstPtr)) = (Char)objSetValue;
                             break;
                         case TypeCode.SByte:
-                            (*((sbyte*)writeDstPtr)) = (sbyte)SetValue;
+                            (*((sbyte*)writeDstPtr)) = (sbyte)objSetValue;
                             break;
                         case TypeCode.UInt16:
-                            (*((UInt16*)writeDstPtr)) = (UInt16)SetValue;
+                            (*((UInt16*)writeDstPtr)) = (UInt16)objSetValue;
                             break;
                         case TypeCode.Int16:
-                            (*((Int16*)writeDstPtr)) = (Int16)SetValue;
+                            (*((Int16*)writeDstPtr)) = (Int16)objSetValue;
                             break;
                         case TypeCode.UInt32:
-                            (*((UInt32*)writeDstPtr)) = (UInt32)SetValue;
+                            (*((UInt32*)writeDstPtr)) = (UInt32)objSetValue;
                             break;
                         case TypeCode.Int32:
-                            (*((Int32*)writeDstPtr)) = (Int32)SetValue;
+                            (*((Int32*)writeDstPtr)) = (Int32)objSetValue;
                             break;
                         // Unsupported types are refused, so no zeroed buffer reaches the drive.
                         default:
@@ -307,12 +303,10 @@ namespace MyDrive
 
         ENU_C402_STATUS funWriteSdoRegByDataSize(UInt16 au16Index, UInt16 au16SubIndex, Byte au8DataSize, Byte[] au8WriteBuff)
         {
-            var Byte8DataSize = au8DataSize;
-
-            if (CST_SDO_WRITE_DATA_MAX_SIZE < Byte8DataSize)
+            if (CST_SDO_WRITE_DATA_MAX_SIZE < au8DataSize)
                 return ENU_C402_STATUS.INVALID_SDO_DATA_TYPE;
 
-            var enuMbusWriteResult = m_objMbusCom.funSendWriteSdoUserFunc(au16Index, au16SubIndex, Byte8DataSize, au8WriteBuff);
+            var enuMbusWriteResult = m_objMbusCom.funSendWriteSdoUserFunc(au16Index, au16SubIndex, au8DataSize, au8WriteBuff);
 
 			if (MbusCom_K.ENU_MbusComStatus.NoError != enuMbusWriteResult)
                 return ENU_C402_STATUS.FAIL_TO_SET_SDO_REGISTER;

@@ -11,7 +11,7 @@ namespace MyDrive
     public class Cia402Scope
     {
         //Cia402等于表格中Axis
-        public Cia402Axis[] m_objC402Axes { get; private set; }
+        public Cia402Axis[] prpObjC402Axes { get; private set; }
         
         private byte m_u8Command = 0;
         private byte m_u8State = 0;
@@ -26,7 +26,7 @@ namespace MyDrive
 
         public byte prpU8Command { 
             get {
-                if (prpBolInitialized)
+                if (m_bolInitialized)
                 {
                     m_u8Command = prp400Ah01_u8ControlCommand;
                 }                
@@ -39,14 +39,14 @@ namespace MyDrive
                 else
                     m_u8Command = 0; 
                 
-                if(prpBolInitialized)
+                if(m_bolInitialized)
                     prp400Ah01_u8ControlCommand = m_u8Command;
             } 
         }
 
         public byte prpU8State { 
             get {
-                if (prpBolInitialized)
+                if (m_bolInitialized)
                 {
                     m_u8State = prp400Ah02_u8State;
                 }                
@@ -57,7 +57,7 @@ namespace MyDrive
         public byte prpU8TimingSelect {
             get
             {
-                if (prpBolInitialized)
+                if (m_bolInitialized)
                 {
                     m_u8TimingSelect = prp400Ah03_u8SamplingTimeSelect;
                 }                
@@ -67,7 +67,7 @@ namespace MyDrive
             // value to the object, and the setters below follow the same pattern.
             set
             {
-                if (prpBolInitialized)
+                if (m_bolInitialized)
                     m_u8TimingSelect = value;
 
                 prp400Ah03_u8SamplingTimeSelect = m_u8TimingSelect;
@@ -78,7 +78,7 @@ namespace MyDrive
             get
             {
                 
-                if (prpBolInitialized)
+                if (m_bolInitialized)
                 {
                     m_u8Ch0AxisNo = prp400Ah04_u8Ch0AxisSelect;
                 }                
@@ -86,7 +86,7 @@ namespace MyDrive
             }
             set
             {
-                if (prpBolInitialized)
+                if (m_bolInitialized)
                     m_u8Ch0AxisNo = value;
 
                 prp400Ah04_u8Ch0AxisSelect = m_u8Ch0AxisNo;
@@ -95,7 +95,7 @@ namespace MyDrive
 
         public byte prpU8Ch0RecordType { 
             get {
-                if (prpBolInitialized)
+                if (m_bolInitialized)
                 {
                     m_u8Ch0RecordType = prp400Ah05_u8Ch0DataTypeSelect;
                 }                
@@ -103,7 +103,7 @@ namespace MyDrive
             }
             set
             {
-                if (prpBolInitialized)
+                if (m_bolInitialized)
                     m_u8Ch0RecordType = value;
 
                 prp400Ah05_u8Ch0DataTypeSelect = m_u8Ch0RecordType;
@@ -115,7 +115,7 @@ namespace MyDrive
             get
             {
                 
-                if (prpBolInitialized)
+                if (m_bolInitialized)
                 {
                     m_u8Ch1AxisNo = prp400Ah06_u8Ch1AxisSelect;
                 }                
@@ -123,7 +123,7 @@ namespace MyDrive
             }
             set
             {
-                if (prpBolInitialized)
+                if (m_bolInitialized)
                     m_u8Ch1AxisNo = value;
 
                 prp400Ah06_u8Ch1AxisSelect = m_u8Ch1AxisNo;
@@ -135,7 +135,7 @@ namespace MyDrive
             get
             {
                 
-                if (prpBolInitialized)
+                if (m_bolInitialized)
                 {
                     m_u8Ch1RecordType = prp400Ah07_u8Ch1DataTypeSelect;
                 }                
@@ -143,7 +143,7 @@ namespace MyDrive
             }
             set
             {
-                if (prpBolInitialized)
+                if (m_bolInitialized)
                     m_u8Ch1RecordType = value;
 
                 prp400Ah07_u8Ch1DataTypeSelect = m_u8Ch1RecordType;
@@ -154,7 +154,7 @@ namespace MyDrive
         {
             get
             {
-                if (prpBolInitialized)
+                if (m_bolInitialized)
                 {
                     m_u8TriggerSource = prp400Ah08_u8TriggerSource;
                 }                
@@ -162,7 +162,7 @@ namespace MyDrive
             }
             set
             {
-                if (prpBolInitialized)
+                if (m_bolInitialized)
                     m_u8TriggerSource = value;
 
                 prp400Ah08_u8TriggerSource = m_u8TriggerSource;
@@ -173,7 +173,7 @@ namespace MyDrive
         {
             get
             {
-                if (prpBolInitialized)
+                if (m_bolInitialized)
                 {
                     m_u8TriggerCondition = prp400Ah09_u8TriggerCondition;
                 }                
@@ -181,7 +181,7 @@ namespace MyDrive
             }
             set
             {
-                if (prpBolInitialized)
+                if (m_bolInitialized)
                     m_u8TriggerCondition = value;
 
                 prp400Ah09_u8TriggerCondition = m_u8TriggerCondition;
@@ -192,7 +192,7 @@ namespace MyDrive
         {
             get
             {
-                if (prpBolInitialized)
+                if (m_bolInitialized)
                 {
                     m_i32CompareValue = prp400Ah0A_i32CompareValue;
                 }
@@ -200,7 +200,7 @@ namespace MyDrive
             }
             set
             {
-                if (prpBolInitialized)
+                if (m_bolInitialized)
                     m_i32CompareValue = value;
 
                 prp400Ah0A_i32CompareValue = m_i32CompareValue;
@@ -275,7 +275,7 @@ namespace MyDrive
             set { Cia402ObjDictionary[0X400A0A20].SetValue(value); }
         }
 
-        private bool prpBolInitialized = false;
+        private bool m_bolInitialized = false;
         public CS_ScopeChannel[] m_objScopeChannels = new CS_ScopeChannel[CS_SCOPE_CONST_DEF.CST_u8MaxChannelNum];
 
         /// <summary>
@@ -284,7 +284,7 @@ namespace MyDrive
         public Cia402Scope(MbusCom_K objMbusCom, Cia402Axis[] objC402Axes)
         {
             m_objMbusCom = objMbusCom;
-            m_objC402Axes = objC402Axes;
+            prpObjC402Axes = objC402Axes;
             m_objScopeChannels[0] = new CS_ScopeChannel();
             m_objScopeChannels[1] = new CS_ScopeChannel();
             funInitialize();
@@ -316,7 +316,7 @@ namespace MyDrive
             m_objScopeChannels[0].funScopeChannelInitialize(prp400Ah04_u8Ch0AxisSelect, prp400Ah05_u8Ch0DataTypeSelect);
             m_objScopeChannels[1].funScopeChannelInitialize(prp400Ah06_u8Ch1AxisSelect, prp400Ah07_u8Ch1DataTypeSelect);
 
-            prpBolInitialized = true;
+            m_bolInitialized = true;
             return enuErrorStatus;
         }
 
@@ -331,14 +331,14 @@ namespace MyDrive
             ENU_SCOPE_STATUS enuErrorStatus = ENU_SCOPE_STATUS.NO_ERROR;
             MbusCom_K.ENU_MbusComStatus enuMbusStatus = MbusCom_K.ENU_MbusComStatus.NoError;
 
-            Byte[] bytResData = new Byte[CS_SCOPE_CONST_DEF.CST_bytReadScopeReseponseMaxByteSize];
+            Byte[] bytResData = new Byte[CS_SCOPE_CONST_DEF.CST_bytReadScopeResponseMaxByteSize];
             Byte bytSegmentIndex = 0;
             Byte bytLength = 0;
 
             UInt16 u16RecordIndex = 0;
             int i = 0;
 
-            if (prpBolInitialized == false)
+            if (m_bolInitialized == false)
                 return ENU_SCOPE_STATUS.NOT_INITIALIZED;
 
             for (bytSegmentIndex = 0; bytSegmentIndex < CS_SCOPE_CONST_DEF.CST_u8MaxScopeSegmentNum; bytSegmentIndex++)
@@ -348,7 +348,7 @@ namespace MyDrive
                 else
                 {
                     // Last segment: (1024 - 62 * 16) * 4 = 128 bytes.
-                    bytLength = (byte)((1024 - 62 * bytSegmentIndex) * 4);
+                    bytLength = (byte)((CS_SCOPE_CONST_DEF.CST_u16ScopeMaxRecordSize - CS_SCOPE_CONST_DEF.CST_u8ScopeSegmentRecordSize * bytSegmentIndex) * 4);
                 }
 
                 // bytLength is passed by ref, and the loop below uses the length as returned by
@@ -356,7 +356,7 @@ namespace MyDrive
                 enuMbusStatus = m_objMbusCom.funMbusReadScopeDataUserFunc(a_u8ChannelNo, bytSegmentIndex, ref bytLength, ref bytResData);
 
                 //新增传送错误就告知失败原因
-                if ((Int16)enuMbusStatus != 0x00)
+                if (MbusCom_K.ENU_MbusComStatus.NoError != enuMbusStatus)
                 {
                     return ENU_SCOPE_STATUS.FAIL_TO_READ_DATA_FROM_MBUS;
                 }
@@ -372,19 +372,19 @@ namespace MyDrive
                         UInt32 u32Convert = 0;
 
                         UInt16 u16Segment = Convert.ToUInt16(bytSegmentIndex);
-                        UInt16 u16SegmentSizePerRecord = 62;
+                        UInt16 u16RecordsPerSegment = CS_SCOPE_CONST_DEF.CST_u8ScopeSegmentRecordSize;
                         // Record index = segment * 62 + byte offset / 4. For example, segment 3 at
                         // byte 8 gives 3 * 62 + 2 = 188.
-                        UInt16 u16IntermediateValueA = (UInt16)(u16Segment * u16SegmentSizePerRecord);
-                        Int32 i32IntermediateValueB = u16IntermediateValueA + (i / 4);
-                        u16RecordIndex = Convert.ToUInt16(i32IntermediateValueB);
+                        UInt16 u16SegmentFirstRecordIndex = (UInt16)(u16Segment * u16RecordsPerSegment);
+                        Int32 i32RecordIndex = u16SegmentFirstRecordIndex + (i / 4);
+                        u16RecordIndex = Convert.ToUInt16(i32RecordIndex);
                         
                         // Little-endian: the byte at i is the lowest. Bytes 0x78 0x56 0x34 0x12
                         // give 0x12345678.
-                        u32Convert = (uint)( ((UInt32)bytResData[i]) & 0xFF );
-                        u32Convert += (uint)(((UInt32)bytResData[i + 1] << 8) & 0xFF00);
-                        u32Convert += (uint)(((UInt32)bytResData[i + 2] << 16) & 0xFF0000);
-                        u32Convert += (uint)(((UInt32)bytResData[i + 3] << 24) & 0xFF000000);
+                        u32Convert = ((UInt32)bytResData[i]) & 0xFF;
+                        u32Convert += ((UInt32)bytResData[i + 1] << 8) & 0xFF00;
+                        u32Convert += ((UInt32)bytResData[i + 2] << 16) & 0xFF0000;
+                        u32Convert += ((UInt32)bytResData[i + 3] << 24) & 0xFF000000;
 
                         // Reinterprets the bits, so 0xFFFFFFFF becomes -1.
                         i32Convert = (Int32)u32Convert;
@@ -406,7 +406,7 @@ namespace MyDrive
             //Check Error
             ENU_SCOPE_STATUS enuErrorStatus = ENU_SCOPE_STATUS.NO_ERROR;
 
-            if (prpBolInitialized == false)
+            if (m_bolInitialized == false)
                 return ENU_SCOPE_STATUS.NOT_INITIALIZED;
             
             if (a_u8ChannelNo > CS_SCOPE_CONST_DEF.CST_u8MaxChannelNum - 1)

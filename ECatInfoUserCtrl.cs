@@ -10,8 +10,8 @@ namespace MyDrive
         ECatSlave ecatSlave;
         Cia402Axis axis;
 
-        private Label lblObj4007h_FpagVersionValue;
-        private Label lblObj4007h_FpagVersionDisp;
+        private Label lblObj4007h_FpgaVersionValue;
+        private Label lblObj4007h_FpgaVersionDisp;
         private GroupBox groupBox2;
         private Label lblObj1018h04_SerialNumberValue;
         private Label lblObj1018h03_RevisionNumberValue;
@@ -45,9 +45,9 @@ namespace MyDrive
             lblObj1018h01_VendorIdValue.Text = axis.prp1018h01_u32VendorID.ToString("X8");
             lblObj1018h02_ProductCodeValue.Text = axis.prp1018h02_u32ProductCode.ToString("X8");
             lblObj1018h03_RevisionNumberValue.Text = axis.prp1018h03_u32RevisionNumber.ToString("X8");
-            lblObj1018h04_SerialNumberValue.Text = axis.prp1018h04_u32SeriesNumber.ToString("X8");
+            lblObj1018h04_SerialNumberValue.Text = axis.prp1018h04_u32SerialNumber.ToString("X8");
 
-            lblObj4007h_FpagVersionValue.Text = axis.prp4007h_u8FpgaVersion.ToString("X2");
+            lblObj4007h_FpgaVersionValue.Text = axis.prp4007h_u8FpgaVersion.ToString("X2");
         }
 
         /// <summary> Clean up any resources being used.
@@ -64,8 +64,8 @@ namespace MyDrive
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ECatInfoUserCtrl));
-            this.lblObj4007h_FpagVersionValue = new Label();
-            this.lblObj4007h_FpagVersionDisp = new Label();
+            this.lblObj4007h_FpgaVersionValue = new Label();
+            this.lblObj4007h_FpgaVersionDisp = new Label();
             this.groupBox2 = new GroupBox();
             this.lblObj1018h04_SerialNumberValue = new Label();
             this.lblObj1018h03_RevisionNumberValue = new Label();
@@ -78,25 +78,25 @@ namespace MyDrive
             this.groupBox2.SuspendLayout();
             this.SuspendLayout();
             // 
-            // lblObj4007h_FpagVersionValue
+            // lblObj4007h_FpgaVersionValue
             // 
-            this.lblObj4007h_FpagVersionValue.BorderStyle = BorderStyle.Fixed3D;
-            this.lblObj4007h_FpagVersionValue.Location = new Point(210, 167);
-            this.lblObj4007h_FpagVersionValue.Margin = new Padding(2, 0, 2, 0);
-            this.lblObj4007h_FpagVersionValue.Name = "lblObj4007h_FpagVersionValue";
-            this.lblObj4007h_FpagVersionValue.Size = new Size(98, 29);
-            this.lblObj4007h_FpagVersionValue.TabIndex = 75;
-            this.lblObj4007h_FpagVersionValue.TextAlign = ContentAlignment.MiddleRight;
+            this.lblObj4007h_FpgaVersionValue.BorderStyle = BorderStyle.Fixed3D;
+            this.lblObj4007h_FpgaVersionValue.Location = new Point(210, 167);
+            this.lblObj4007h_FpgaVersionValue.Margin = new Padding(2, 0, 2, 0);
+            this.lblObj4007h_FpgaVersionValue.Name = "lblObj4007h_FpgaVersionValue";
+            this.lblObj4007h_FpgaVersionValue.Size = new Size(98, 29);
+            this.lblObj4007h_FpgaVersionValue.TabIndex = 75;
+            this.lblObj4007h_FpgaVersionValue.TextAlign = ContentAlignment.MiddleRight;
             // 
-            // lblObj4007h_FpagVersionDisp
+            // lblObj4007h_FpgaVersionDisp
             // 
-            this.lblObj4007h_FpagVersionDisp.BorderStyle = BorderStyle.Fixed3D;
-            this.lblObj4007h_FpagVersionDisp.Location = new Point(25, 167);
-            this.lblObj4007h_FpagVersionDisp.Name = "lblObj4007h_FpagVersionDisp";
-            this.lblObj4007h_FpagVersionDisp.Size = new Size(183, 29);
-            this.lblObj4007h_FpagVersionDisp.TabIndex = 74;
-            this.lblObj4007h_FpagVersionDisp.Text = "4007h. FPGA Version (Hex)";
-            this.lblObj4007h_FpagVersionDisp.TextAlign = ContentAlignment.MiddleLeft;
+            this.lblObj4007h_FpgaVersionDisp.BorderStyle = BorderStyle.Fixed3D;
+            this.lblObj4007h_FpgaVersionDisp.Location = new Point(25, 167);
+            this.lblObj4007h_FpgaVersionDisp.Name = "lblObj4007h_FpgaVersionDisp";
+            this.lblObj4007h_FpgaVersionDisp.Size = new Size(183, 29);
+            this.lblObj4007h_FpgaVersionDisp.TabIndex = 74;
+            this.lblObj4007h_FpgaVersionDisp.Text = "4007h. FPGA Version (Hex)";
+            this.lblObj4007h_FpgaVersionDisp.TextAlign = ContentAlignment.MiddleLeft;
             // 
             // groupBox2
             // 
@@ -202,8 +202,8 @@ namespace MyDrive
             this.AutoScaleDimensions = new SizeF(9F, 21F);
             this.AutoScaleMode = AutoScaleMode.Font;
             this.ClientSize = new Size(330, 210);
-            this.Controls.Add(this.lblObj4007h_FpagVersionValue);
-            this.Controls.Add(this.lblObj4007h_FpagVersionDisp);
+            this.Controls.Add(this.lblObj4007h_FpgaVersionValue);
+            this.Controls.Add(this.lblObj4007h_FpgaVersionDisp);
             this.Controls.Add(this.groupBox2);
             this.Font = new Font("Segoe UI", 12F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
             this.FormBorderStyle = FormBorderStyle.FixedSingle;

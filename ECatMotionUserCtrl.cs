@@ -27,7 +27,7 @@ namespace MyDrive
         /// Actual position from the previous tick. The repeat logic compares it with the current
         /// reading to tell whether the axis has started moving.
         /// </summary>
-        private int i32PositionActualValue = 0;
+        private int i32PositionActualValueOld = 0;
 
         private Cia402Axis ecatAxis;
         private System.Windows.Forms.Label label4;
@@ -42,9 +42,9 @@ namespace MyDrive
         private System.Windows.Forms.Label lblORG;
         private System.Windows.Forms.Button btnFaultReset;
         private System.Windows.Forms.Label label12;
-        private System.Windows.Forms.Label lblObj606c_i32VelocityAcutalValueDisp;
+        private System.Windows.Forms.Label lblObj606c_i32VelocityActualValueDisp;
         private System.Windows.Forms.Label label10;
-        private System.Windows.Forms.Label lblObj606c_i32VelocityAcutalValue;
+        private System.Windows.Forms.Label lblObj606c_i32VelocityActualValue;
         private System.Windows.Forms.Label lblObj60f4_i32FollowingErrorActualValueDisp;
         private System.Windows.Forms.Label label6;
         private System.Windows.Forms.Label lblObj60f4_i32FollowingErrorActualValue;
@@ -81,10 +81,9 @@ namespace MyDrive
             if (!ecatAxis.CurrentRatioEnabled)
             {
                 label7.Visible = lblObj2034h_u8CloseLoopCurrentScaleValue.Visible = label20.Visible = false;
-                foreach (var ctrl in panel1.Controls)
+                foreach (Control ctrl in panel1.Controls)
                 {
-                    var ctrlTmp = ctrl as Control;
-                    Point p = ctrlTmp.Location;
+                    Point p = ctrl.Location;
                     // The status word, MIO and servo buttons all sit at X 384 or more, so they
                     // keep their place.
                     if (p.X > 380)
@@ -92,10 +91,10 @@ namespace MyDrive
                     // 31 is the 29-pixel row height plus spacing. The hidden row sits at Y 10, so
                     // the next row at Y 41 moves to Y 10.
                     p.Y -= 31;
-                    ctrlTmp.Location = p;
+                    ctrl.Location = p;
                 }
             }
-            statuswordCtrl1.SetMode(1);
+            statuswordCtrl1.SetMode((sbyte)Cia402Axis.C402_OP_MODES.MODE_PP);
 
             statusWordOld = 0;
             btnFaultReset.Click += btnFaultReset_Click;
@@ -119,14 +118,13 @@ namespace MyDrive
         public override void SetControlsEnabled(bool isOP)
         {
             //  Enabled panel if slave is in the operational state
-            bool isEnabled = isOP;
             // Disabling the timer here also stops polling after a read error, because the tick
             // handler calls this with false.
-            timer1.Enabled = panel1.Enabled = isEnabled;
+            timer1.Enabled = panel1.Enabled = isOP;
 
             //  Disable controls if slave is not in the operational state; with no status word
             //  recorded, the first tick after enabling paints the servo and fault state again.
-            if (!isEnabled)
+            if (!isOP)
             {
                 lblMEL.BackColor = lblPEL.BackColor = lblORG.BackColor = lblEMG.BackColor = lblIDX.BackColor = lblINP.BackColor = MioDisabledBackColor;
                 btnSVON.BackColor = ServoOffColor;
@@ -154,32 +152,23 @@ namespace MyDrive
                 return;
 
             ushort statusWord = 0;
-            object objValue = null;
             int i32PositionActualValue = 0;
             try
             {
-                objValue = ecatAxis.prp6041h_u16StatusWord;
-                // This cast unboxes, so prp6041h_u16StatusWord must return a boxed ushort. Any
-                // other boxed type throws InvalidCastException, which the handler below does not
-                // catch.
-                statusWord = (ushort)objValue;
+                statusWord = ecatAxis.prp6041h_u16StatusWord;
                 lblObj6041h_u16StatusWordValue.Text = string.Format("Statusword: 0x{0:X4}", statusWord);
 
-                objValue = ecatAxis.prp6062h_i32PositionDemandedValue;
-                lblObj6062h_i32PosDemandedValue.Text = Convert.ToInt32(objValue).ToString();
+                lblObj6062h_i32PosDemandedValue.Text = ecatAxis.prp6062h_i32PositionDemandedValue.ToString();
 
                 //  Get Position Actual Value
-                objValue = ecatAxis.prp6064h_i32PositionActualValue;
-                i32PositionActualValue = Convert.ToInt32(objValue);
+                i32PositionActualValue = ecatAxis.prp6064h_i32PositionActualValue;
                 lblObj6064_i32PositionActualValue.Text = i32PositionActualValue.ToString();
 
                 //  Velocity Actual Value
-                objValue = ecatAxis.prp606Ch_i32VelocityActualValue;
-                lblObj606c_i32VelocityAcutalValue.Text = Convert.ToInt32(objValue).ToString();
+                lblObj606c_i32VelocityActualValue.Text = ecatAxis.prp606Ch_i32VelocityActualValue.ToString();
 
                 //  Following Error Actual Value
-                objValue = ecatAxis.prp60F4h_i32FollowingErrorActualValue;
-                lblObj60f4_i32FollowingErrorActualValue.Text = Convert.ToInt32(objValue).ToString();
+                lblObj60f4_i32FollowingErrorActualValue.Text = ecatAxis.prp60F4h_i32FollowingErrorActualValue.ToString();
 
                 if (ecatAxis.IsClosedLoop)
                 {
@@ -190,7 +179,7 @@ namespace MyDrive
                 }
                 else if (ecatAxis.CurrentRatioEnabled)
                 {
-                    var val = ecatAxis.prp2044h_u8OpenedLoopCurrentScale * 100d / 255d;
+                    var val = ecatAxis.prp2044h_u8OpenLoopCurrentScale * 100d / 255d;
                     lblObj2034h_u8CloseLoopCurrentScaleValue.Text = val.ToString("0.00");
                 }
                 statuswordCtrl1.Refresh(statusWord);
@@ -248,20 +237,19 @@ namespace MyDrive
                 // The flag for waiting on a move can only be cleared here, never set. It drops
                 // once the actual position differs from the previous tick, which shows the axis
                 // has moved.
-                isWaitingMove &= (this.i32PositionActualValue == i32PositionActualValue);
+                isWaitingMove &= (i32PositionActualValueOld == i32PositionActualValue);
 
                 //  check the automatic backward forward motion mode is activate or not
                 if (((statusWord & 0x0400) > 0) && !isWaitingMove)  //  bit10: target reached
                 {
                     // Start the repeat timer only if it is not already running, so a bit that
                     // stays set across ticks does not restart it.
-                    bool bolStartMove = !timerRepeat.Enabled && axis.RepeatEnabled;
-                    if (bolStartMove) timerRepeat.Start();
+                    if (!timerRepeat.Enabled && axis.RepeatEnabled) timerRepeat.Start();
                     // The clockwise and counter-clockwise move buttons are locked while repeat
                     // mode is on.
                     btnMoveCW.Enabled = btnMoveCCW.Enabled=  !axis.RepeatEnabled;
                 }
-                this.i32PositionActualValue = i32PositionActualValue;
+                i32PositionActualValueOld = i32PositionActualValue;
             }
             catch (ApplicationException ex)
             {
@@ -394,9 +382,9 @@ namespace MyDrive
             this.lblORG = new System.Windows.Forms.Label();
             this.btnFaultReset = new System.Windows.Forms.Button();
             this.label12 = new System.Windows.Forms.Label();
-            this.lblObj606c_i32VelocityAcutalValueDisp = new System.Windows.Forms.Label();
+            this.lblObj606c_i32VelocityActualValueDisp = new System.Windows.Forms.Label();
             this.label10 = new System.Windows.Forms.Label();
-            this.lblObj606c_i32VelocityAcutalValue = new System.Windows.Forms.Label();
+            this.lblObj606c_i32VelocityActualValue = new System.Windows.Forms.Label();
             this.lblObj60f4_i32FollowingErrorActualValueDisp = new System.Windows.Forms.Label();
             this.label6 = new System.Windows.Forms.Label();
             this.lblObj60f4_i32FollowingErrorActualValue = new System.Windows.Forms.Label();
@@ -507,9 +495,9 @@ namespace MyDrive
             this.panel1.Controls.Add(this.lblObj6041h_u16StatusWordValue);
             this.panel1.Controls.Add(this.statuswordCtrl1);
             this.panel1.Controls.Add(this.label12);
-            this.panel1.Controls.Add(this.lblObj606c_i32VelocityAcutalValueDisp);
+            this.panel1.Controls.Add(this.lblObj606c_i32VelocityActualValueDisp);
             this.panel1.Controls.Add(this.label10);
-            this.panel1.Controls.Add(this.lblObj606c_i32VelocityAcutalValue);
+            this.panel1.Controls.Add(this.lblObj606c_i32VelocityActualValue);
             this.panel1.Controls.Add(this.lblObj60f4_i32FollowingErrorActualValueDisp);
             this.panel1.Controls.Add(this.label6);
             this.panel1.Controls.Add(this.lblObj60f4_i32FollowingErrorActualValue);
@@ -527,9 +515,9 @@ namespace MyDrive
             this.panel1.Controls.SetChildIndex(this.lblObj60f4_i32FollowingErrorActualValue, 0);
             this.panel1.Controls.SetChildIndex(this.label6, 0);
             this.panel1.Controls.SetChildIndex(this.lblObj60f4_i32FollowingErrorActualValueDisp, 0);
-            this.panel1.Controls.SetChildIndex(this.lblObj606c_i32VelocityAcutalValue, 0);
+            this.panel1.Controls.SetChildIndex(this.lblObj606c_i32VelocityActualValue, 0);
             this.panel1.Controls.SetChildIndex(this.label10, 0);
-            this.panel1.Controls.SetChildIndex(this.lblObj606c_i32VelocityAcutalValueDisp, 0);
+            this.panel1.Controls.SetChildIndex(this.lblObj606c_i32VelocityActualValueDisp, 0);
             this.panel1.Controls.SetChildIndex(this.label12, 0);
             this.panel1.Controls.SetChildIndex(this.statuswordCtrl1, 0);
             this.panel1.Controls.SetChildIndex(this.lblObj6041h_u16StatusWordValue, 0);
@@ -687,15 +675,15 @@ namespace MyDrive
             this.label12.Text = "PPS";
             this.label12.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // 
-            // lblObj606c_i32VelocityAcutalValueDisp
+            // lblObj606c_i32VelocityActualValueDisp
             // 
-            this.lblObj606c_i32VelocityAcutalValueDisp.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
-            this.lblObj606c_i32VelocityAcutalValueDisp.Location = new System.Drawing.Point(10, 103);
-            this.lblObj606c_i32VelocityAcutalValueDisp.Name = "lblObj606c_i32VelocityAcutalValueDisp";
-            this.lblObj606c_i32VelocityAcutalValueDisp.Size = new System.Drawing.Size(212, 29);
-            this.lblObj606c_i32VelocityAcutalValueDisp.TabIndex = 110;
-            this.lblObj606c_i32VelocityAcutalValueDisp.Text = "606Ch. VelocityActualValue";
-            this.lblObj606c_i32VelocityAcutalValueDisp.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.lblObj606c_i32VelocityActualValueDisp.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
+            this.lblObj606c_i32VelocityActualValueDisp.Location = new System.Drawing.Point(10, 103);
+            this.lblObj606c_i32VelocityActualValueDisp.Name = "lblObj606c_i32VelocityActualValueDisp";
+            this.lblObj606c_i32VelocityActualValueDisp.Size = new System.Drawing.Size(212, 29);
+            this.lblObj606c_i32VelocityActualValueDisp.TabIndex = 110;
+            this.lblObj606c_i32VelocityActualValueDisp.Text = "606Ch. VelocityActualValue";
+            this.lblObj606c_i32VelocityActualValueDisp.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // 
             // label10
             // 
@@ -706,14 +694,14 @@ namespace MyDrive
             this.label10.Text = "pulses";
             this.label10.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // 
-            // lblObj606c_i32VelocityAcutalValue
+            // lblObj606c_i32VelocityActualValue
             // 
-            this.lblObj606c_i32VelocityAcutalValue.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
-            this.lblObj606c_i32VelocityAcutalValue.Location = new System.Drawing.Point(225, 103);
-            this.lblObj606c_i32VelocityAcutalValue.Name = "lblObj606c_i32VelocityAcutalValue";
-            this.lblObj606c_i32VelocityAcutalValue.Size = new System.Drawing.Size(97, 29);
-            this.lblObj606c_i32VelocityAcutalValue.TabIndex = 112;
-            this.lblObj606c_i32VelocityAcutalValue.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            this.lblObj606c_i32VelocityActualValue.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
+            this.lblObj606c_i32VelocityActualValue.Location = new System.Drawing.Point(225, 103);
+            this.lblObj606c_i32VelocityActualValue.Name = "lblObj606c_i32VelocityActualValue";
+            this.lblObj606c_i32VelocityActualValue.Size = new System.Drawing.Size(97, 29);
+            this.lblObj606c_i32VelocityActualValue.TabIndex = 112;
+            this.lblObj606c_i32VelocityActualValue.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
             // 
             // lblObj60f4_i32FollowingErrorActualValueDisp
             // 

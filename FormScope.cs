@@ -25,7 +25,7 @@ namespace MyDrive
             scope = slave.mScope;
             InitializeComponent();
             for (int i = 0; i < 10; i++) cmbTiming.Items.Add((i + 1) + " ms");
-            foreach (Cia402Axis axis in scope.m_objC402Axes)
+            foreach (Cia402Axis axis in scope.prpObjC402Axes)
             {
                 cmbCh0Axis.Items.Add(axis.prpStrAlias);
                 cmbCh1Axis.Items.Add(axis.prpStrAlias);

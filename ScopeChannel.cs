@@ -25,7 +25,7 @@ namespace MyDrive
         /// <summary>
         /// Size of the response buffer; it exceeds the largest segment of 248 bytes.
         /// </summary>
-        public const Byte CST_bytReadScopeReseponseMaxByteSize   = 0xFF;
+        public const Byte CST_bytReadScopeResponseMaxByteSize    = 0xFF;
 
     }
     

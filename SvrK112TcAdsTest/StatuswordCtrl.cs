@@ -73,7 +73,7 @@ namespace SvrK112TcAdsTest
             }
 
             this.EnabledChanged += new EventHandler(StatuswordCtrl_EnabledChanged);
-            this.Resize += new EventHandler(IoStatusCtrl_Resize);
+            this.Resize += new EventHandler(StatuswordCtrl_Resize);
 
             ResumeLayout(false);
         }
@@ -94,7 +94,7 @@ namespace SvrK112TcAdsTest
                 stsw_old = 0x10000;
         }
 
-        private void IoStatusCtrl_Resize(object sender, EventArgs e)
+        private void StatuswordCtrl_Resize(object sender, EventArgs e)
         {
             SuspendLayout();
 
