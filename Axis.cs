@@ -70,7 +70,7 @@ namespace MyDrive
             }
         }
 
-        protected byte moveMode = (byte)0;
+        protected byte moveMode = 0;
         public byte MoveMode
         {
             get { return moveMode; }

@@ -180,7 +180,7 @@ namespace MyDrive
                 // Converted to drive units of 51200 per revolution, with half a count added before
                 // rounding. For example, value 10 at 4000 counts gives round(51200 × 10.5 / 4000)
                 // = 134. encoderResolution must be set first; with 0 the division gives infinity.
-                SetAxisParameter((byte)Params.PositionWindow, (uint)Math.Round((double)51200 * (value + 0.5) / encoderResolution));
+                SetAxisParameter((byte)Params.PositionWindow, (uint)Math.Round(51200 * (value + 0.5) / encoderResolution));
                 positionWindow = value;
             }
         }
@@ -400,7 +400,7 @@ namespace MyDrive
             }
             set
             {
-                SetAxisParameter((byte)Params.RampMode, (byte)(value == false ? (int)RampModes.Velocity : (int)RampModes.Internal));
+                SetAxisParameter((byte)Params.RampMode, (byte)(value == false ? RampModes.Velocity : RampModes.Internal));
                 rampMode = value;
             }
         }
@@ -469,8 +469,7 @@ namespace MyDrive
             }
             set
             {
-                int val = value;
-                val = (int)Math.Round(val * (double)51200 / gearRatio);
+                int val = (int)Math.Round(value * (double)51200 / gearRatio);
                 SetAxisParameter((byte)Params.ActualPosition, (uint)val);
             }
         }
@@ -497,8 +496,7 @@ namespace MyDrive
             }
             set
             {
-                int val = value;
-                val = (int)Math.Round(val * (double)51200 / encoderResolution);
+                int val = (int)Math.Round(value * (double)51200 / encoderResolution);
                 SetAxisParameter((byte)Params.EncoderPosition, (uint)val);
             }
         }
@@ -754,7 +752,7 @@ namespace MyDrive
             SetAxisParameter((byte)Params.RAMP_V_DEC, dec); // TMC5041 specific reg
 
             short result = mbusCom.SendTmclCommand(
-                AxisNo, (byte)Instructions.MVP, (byte)(moveMode == 0 ? (int)MoveType.Rel : (int)MoveType.Abs), (uint)xdist);
+                AxisNo, (byte)Instructions.MVP, (byte)(moveMode == 0 ? MoveType.Rel : MoveType.Abs), (uint)xdist);
             if (result != 0) throw new ApplicationException(
                 string.Format("Move Command Failed: {0}", result));
         }

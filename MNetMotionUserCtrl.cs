@@ -35,7 +35,7 @@ namespace MyDrive
         #region Private members
         private bool? isSVON = null;
         private bool isAlarm = false;
-        private int actualPos = 0;
+        private int actualPosOld = 0;
         #endregion
 
         #region Construncts and Destructs
@@ -60,9 +60,8 @@ namespace MyDrive
             // Besides switching off panel1 and timer1, a false value paints the RDY, ALM and INP
             // lamps gray and shows the servo button as off; the cached servo state is cleared so
             // that the first tick after enabling paints the button again.
-            bool fEnable = isOP;
-            timer1.Enabled = panel1.Enabled = fEnable;
-            if (!fEnable)
+            timer1.Enabled = panel1.Enabled = isOP;
+            if (!isOP)
             {
                 lblRDY.BackColor = lblALM.BackColor = lblINP.BackColor = MioDisabledBackColor;
                 btnSVON.BackColor = ServoOffColor;
@@ -103,10 +102,10 @@ namespace MyDrive
                         EnableOperation(rdy);
                         // Jog and stop buttons stay enabled only while RDY is on and the axis is
                         // in ramp mode.
-                        var b = rdy && myAxis.RampMode;
-                        btnMoveCW.Enabled = b;
-                        btnMoveCCW.Enabled = b;
-                        btnStop.Enabled = b;
+                        var jogEnabled = rdy && myAxis.RampMode;
+                        btnMoveCW.Enabled = jogEnabled;
+                        btnMoveCCW.Enabled = jogEnabled;
+                        btnStop.Enabled = jogEnabled;
 
                     }
                     // Watch for an Alarm state
@@ -125,20 +124,18 @@ namespace MyDrive
                         toolStripStatusLabel1.ForeColor = Color.Red;
                     }
                     // Watch for Reached target (repeat move)
-                    bool reach = actualPos == ap;
-                    if (reach)
+                    if (actualPosOld == ap)
                     {
                         // Starting the repeat timer only while it is stopped keeps a second Start
                         // from being issued on every still tick.
-                        bool repeat = !timerRepeat.Enabled && axis.RepeatEnabled;
-                        if (repeat) timerRepeat.Start();
+                        if (!timerRepeat.Enabled && axis.RepeatEnabled) timerRepeat.Start();
                         // The jog buttons stay locked while repeat mode is on, and otherwise
                         // follow the stop button's RDY and ramp-mode rule.
                         btnMoveCW.Enabled = btnMoveCCW.Enabled = btnStop.Enabled && !axis.RepeatEnabled;
                     }
                     // Stored after the comparison so the next tick compares against this tick's
                     // position.
-                    actualPos = ap;
+                    actualPosOld = ap;
                 }
                 catch (ApplicationException ex)
                 {

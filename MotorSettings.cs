@@ -129,9 +129,9 @@ namespace MyDrive
         }
 
         /// <summary>讀取 XmlDocument 中依 XPath 路徑對應的參數值</summary>
-        private static string GetPara(XmlDocument doc, string str, object def)
+        private static string GetPara(XmlDocument doc, string xpath, object def)
         {
-            var node = doc.SelectSingleNode(str);
+            var node = doc.SelectSingleNode(xpath);
             // A missing node gives the default's own text, which the caller converts back again,
             // so defaults always pass through the same conversion.
             if (node == null) return def.ToString();
@@ -145,8 +145,7 @@ namespace MyDrive
         {
             // Maps 0..255 to a rounded 0..100 percent; 128 gives 50.2, which rounds to 50, and 255
             // gives 100.
-            short scale = (short)Math.Round(currentScale * 100 / 255d);
-            return scale;
+            return (short)Math.Round(currentScale * 100 / 255d);
         }
         #endregion
     }
