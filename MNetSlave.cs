@@ -16,29 +16,29 @@ namespace MyDrive
 
         public MNetSlave(MNetSlaveType slaveType, MbusCom_M mbusCom)
         {
-            byte cha = 0;
+            byte axisCount = 0;
 
             this.slaveType = slaveType;
             DeviceName = slaveType.ToString();
             this.mbusCom = mbusCom;
 
-            // An unlisted slaveType leaves cha at 0, so the slave has no axes and no supported
-            // frame sizes.
+            // An unlisted slaveType leaves axisCount at 0, so the slave has no axes and no
+            // supported frame sizes.
             switch (slaveType)
             {
                 case MNetSlaveType.SVR_M111:
                     IsClosedLoop = true;
-                    cha = 1;
+                    axisCount = 1;
                     supportedMotorFrameSize.AddRange(new int[] { 20, 28, 42 });
                     break;
                 case MNetSlaveType.SVR_M112:
                     IsClosedLoop = true;
-                    cha = 1;
+                    axisCount = 1;
                     supportedMotorFrameSize.AddRange(new int[] { 56, 60 });
                     break;
             }
             // Axis index k starts at 0; both listed types build exactly one axis.
-            for (byte k = 0; k < cha; k++) axes.Add(new MNetAxis(mbusCom, k));
+            for (byte k = 0; k < axisCount; k++) axes.Add(new MNetAxis(mbusCom, k));
         }
 
         public override string ToString()
@@ -48,8 +48,7 @@ namespace MyDrive
 
         public static int GetMbusBaudRate(MNetSlaveType slaveType)
         {
-            int baudrate = 57600;
-            return baudrate;
+            return 57600;
         }
 
         /// <summary>

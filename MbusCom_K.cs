@@ -105,7 +105,7 @@ namespace MyDrive
         #region Mbus define variables and properies
         private const int CST_i32BaudRate               = 57600; // 232 baud rate :4800, RS485 baud rate is 57600
         private const byte CST_bytRequestMaxSize        = 24;
-        private const byte CST_bytReseponseMaxSize      = 24;
+        private const byte CST_bytResponseMaxSize        = 24;
         private const ushort CST_u16ScopeMaxRecordSize  = 1024;
         private const byte CST_u8MaxScopeSegmentDataByteSize = 248;
         private const byte CST_u8MaxScopeSegmentNum          = 17;
@@ -114,7 +114,7 @@ namespace MyDrive
         /// Scope reply is 248 data bytes plus 5 and 2 bytes of framing, giving 255, the size of the
         /// scope read buffer.
         /// </summary>
-        private const byte CST_bytReadScopeReseponseMaxByteSize   = CST_u8MaxScopeSegmentDataByteSize + 5 + 2;
+        private const byte CST_bytReadScopeResponseMaxByteSize    = CST_u8MaxScopeSegmentDataByteSize + 5 + 2;
        
         public int prpI32MbusSlaveAddr { get; private set; }
         public string prpStrMbusPort { get; private set; }
@@ -227,7 +227,7 @@ namespace MyDrive
             {
                 // Clears the loop flag and waits for the keep-alive thread to leave its loop, so it
                 // no longer uses the handle when the protocol is closed.
-                ifunDestoryWorkCounterThread();
+                ifunDestroyWorkCounterThread();
                 m_WorkCounterThread?.Join();
                 MbusMaster.mbusMaster_closeProtocol(m_hMbusProtocol);
                 MbusMaster.mbusMaster_destroyProtocol(m_hMbusProtocol);
@@ -321,7 +321,7 @@ namespace MyDrive
             return ENU_MbusComStatus.NoError;
         }
 
-        public ENU_MbusComStatus ifunDestoryWorkCounterThread()
+        public ENU_MbusComStatus ifunDestroyWorkCounterThread()
         {
             prpBolIsWorkCounterLoopActive = false;
             
@@ -339,9 +339,8 @@ namespace MyDrive
                 {
                     if (prpBolWorkCounterEnable)
                     {                        
-                        int TempError;
-                        TempError=MbusMaster.mbusMaster_writeSingleRegister(m_hMbusProtocol, prpI32MbusSlaveAddr, CST_WorkCounterAddress, prpI16WorkCounter);
-                        if(TempError != 0)
+                        int i32Status = MbusMaster.mbusMaster_writeSingleRegister(m_hMbusProtocol, prpI32MbusSlaveAddr, CST_WorkCounterAddress, prpI16WorkCounter);
+                        if(i32Status != (int)MbusMaster.ErrCode.FTALK_SUCCESS)
                         {
                             if(setWCFailed)
                             {
@@ -350,7 +349,7 @@ namespace MyDrive
                                     prpBolIsWorkCounterLoopActive  = prpBolWorkCounterEnable = false;
                             }
                             setWCFailed = true;
-                            Debug.WriteLine(MbusMaster.mbusMaster_getErrorText(TempError) + string.Format("...{0}",setWCErrCnt));
+                            Debug.WriteLine(MbusMaster.mbusMaster_getErrorText(i32Status) + string.Format("...{0}",setWCErrCnt));
                         }
                         else
                         {
@@ -378,7 +377,7 @@ namespace MyDrive
                 byte bytIndex, uint u32SetValue, ref uint ru32RetValue)
         {
             byte[] bytRequestBuff   = new byte[CST_bytRequestMaxSize];
-            byte[] bytReadBuff      = new byte[CST_bytReseponseMaxSize];
+            byte[] bytReadBuff      = new byte[CST_bytResponseMaxSize];
 
             lock (this) {
                 bytRequestBuff[0] = bytOpCode;
@@ -433,7 +432,7 @@ namespace MyDrive
             byte bytDataSize, byte[] bytWriteDataBuff)
         {
             byte[] bytRequestBuff   = new byte[CST_bytRequestMaxSize];
-            byte[] bytReadBuff      = new byte[CST_bytReseponseMaxSize];
+            byte[] bytReadBuff      = new byte[CST_bytResponseMaxSize];
 
             lock (this)
             {
@@ -488,7 +487,7 @@ namespace MyDrive
             ushort u16SubIndex, byte bytDataSize, ref byte[] rbytReadDataBuff)
         {
             byte[] bytRequestBuff   = new byte[CST_bytRequestMaxSize];
-            byte[] bytReadBuff      = new byte[CST_bytReseponseMaxSize];
+            byte[] bytReadBuff      = new byte[CST_bytResponseMaxSize];
 
             lock (this)
             {
@@ -555,7 +554,7 @@ namespace MyDrive
             ref byte[] a_ru8ReadDataBuff)
         {
             byte[] bytRequestBuff = new byte[CST_bytRequestMaxSize];
-            byte[] bytReadBuff    = new byte[255];
+            byte[] bytReadBuff    = new byte[CST_bytReadScopeResponseMaxByteSize];
 
             // Init Buff
             int iRequestsBytes    = 0;
