@@ -63,7 +63,7 @@ namespace MyDrive
             long t0 = Stopwatch.GetTimestamp();
 
             // The update always uses 115200 baud, whatever rate the Modbus link uses.
-            e.Result = (uint)EZCBSL.EZCBSL_Update(comPort, 115200, hexFile);
+            e.Result = EZCBSL.EZCBSL_Update(comPort, 115200, hexFile);
 
             long t1 = Stopwatch.GetTimestamp();
 

@@ -149,14 +149,14 @@ namespace MyDrive
             return overrider;
         }
 
-        private void Serialize(string filePath, MotorSettings obj)
+        private void Serialize(string filePath, MotorSettings settings)
         {
             // FileMode.Create overwrites an existing file.
             FileStream myFileStream = new FileStream(filePath, FileMode.Create);
             XmlSerializer mySerializer = new XmlSerializer(typeof(MotorSettings), CreateXmlAttrOverrider());
             try
             {
-                mySerializer.Serialize(myFileStream, obj);
+                mySerializer.Serialize(myFileStream, settings);
                 MessageBox.Show("Save to file succeeded.", "SAVE");
             }
             catch (ApplicationException exc)
@@ -344,10 +344,10 @@ namespace MyDrive
                 byte inputLogic = settings.InputLogic;
                 for (int i = 0; i < chkInputLogic.Length; i++)
                 {
-                    int checkedBox = Convert.ToInt32(chkInputLogic[i].Tag);
+                    int bit = Convert.ToInt32(chkInputLogic[i].Tag);
                     // Tag holds a bit position. For example, Tag 3 with InputLogic 0x08 gives
                     // (0x08 >> 3) & 1 = 1, so the box is checked.
-                    chkInputLogic[i].Checked = ((inputLogic >> checkedBox) & 1) > 0;
+                    chkInputLogic[i].Checked = ((inputLogic >> bit) & 1) > 0;
                 }
             }
             // Later edits go into this same instance, which is also the object stored in
@@ -369,7 +369,7 @@ namespace MyDrive
 
         #endregion
         #region Control_ValueChanged
-        protected void ValueChanged_Enevt(Control ctrl)
+        protected void ValueChanged_Event(Control ctrl)
         {
             ctrl.Enter += new EventHandler(Control_Enter);
             ctrl.KeyDown += new KeyEventHandler(Control_KeyDown);

@@ -55,16 +55,16 @@ namespace MyDrive
             datainit();
             // Hooks every editable control into the base change handling; a control left out here
             // would be shown but never stored or sent.
-            ValueChanged_Enevt(cmbEncoderResolution);
-            ValueChanged_Enevt(cmbCommandResolution);
-            ValueChanged_Enevt(numRunCurrentGain);
-            ValueChanged_Enevt(numMaximumCurrent);
-            ValueChanged_Enevt(numMinimumCurrent);
-            ValueChanged_Enevt(numCurrentUpSpeed);
-            ValueChanged_Enevt(numCurrentDownSpeed);
-            ValueChanged_Enevt(numPositionGain);
-            ValueChanged_Enevt(numPositionWindow);
-            ValueChanged_Enevt(numMaxDeviation);
+            ValueChanged_Event(cmbEncoderResolution);
+            ValueChanged_Event(cmbCommandResolution);
+            ValueChanged_Event(numRunCurrentGain);
+            ValueChanged_Event(numMaximumCurrent);
+            ValueChanged_Event(numMinimumCurrent);
+            ValueChanged_Event(numCurrentUpSpeed);
+            ValueChanged_Event(numCurrentDownSpeed);
+            ValueChanged_Event(numPositionGain);
+            ValueChanged_Event(numPositionWindow);
+            ValueChanged_Event(numMaxDeviation);
         }
 
         /// <summary>
@@ -112,13 +112,13 @@ namespace MyDrive
             numMaximumCurrent.Value = MotorSettings.GetClosedLoopCurrentRatio(settings.ClosedLoopMaximumCurrent);
             numMinimumCurrent.Value = MotorSettings.GetClosedLoopCurrentRatio(settings.ClosedLoopMinimumCurrent);
             numRunCurrentGain.Value = settings.ClosedLoopRunCurrentGain;
-            numCurrentUpSpeed.Value = (decimal)settings.ClosedLoopCurrentSpeedUp;
-            numCurrentDownSpeed.Value = (decimal)settings.ClosedLoopCurrentSpeedDown;
+            numCurrentUpSpeed.Value = settings.ClosedLoopCurrentSpeedUp;
+            numCurrentDownSpeed.Value = settings.ClosedLoopCurrentSpeedDown;
             // Stored gain is 16.16 fixed point: 65536 shows as 1.000, 655 as about 0.010.
             numPositionGain.Value = (decimal)settings.ClosedLoopPositionGain / 65536;
 
-            numPositionWindow.Value = (decimal)settings.PositionWindow;
-            numMaxDeviation.Value = (decimal)settings.MaxDeviation;
+            numPositionWindow.Value = settings.PositionWindow;
+            numMaxDeviation.Value = settings.MaxDeviation;
         }
 
         /// <summary>

@@ -31,14 +31,14 @@ namespace MyDrive
             // not count as a user edit.
             datainit();
 
-            ValueChanged_Enevt(cmbMotorResolution);
-            ValueChanged_Enevt(cmbCommandResolution);
+            ValueChanged_Event(cmbMotorResolution);
+            ValueChanged_Event(cmbCommandResolution);
 
-            ValueChanged_Enevt(numCurrentGain);
-            ValueChanged_Enevt(numRunCurrent);
-            ValueChanged_Enevt(numStopCurrent);
-            ValueChanged_Enevt(numPowerDownDelay);
-            ValueChanged_Enevt(numPositionWindow);
+            ValueChanged_Event(numCurrentGain);
+            ValueChanged_Event(numRunCurrent);
+            ValueChanged_Event(numStopCurrent);
+            ValueChanged_Event(numPowerDownDelay);
+            ValueChanged_Event(numPositionWindow);
         }
 
         /// <summary>
